@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class RepBtnScript : MonoBehaviour
+{
+	/// <summary>
+	/// Sets the training rep or weight count from the number shown on the pressed scroll button.
+	/// </summary>
+	private string number;
+
+	private int i;
+
+	/// <summary>
+	/// Called when a button is pressed and set the Scroll buttons to a selected vlaue.
+	/// </summary>
+	private void OnClick()
+	{
+		// The first child's label must hold a plain integer, or int.Parse throws.
+		i = int.Parse(gameObject.transform.GetChild(0).gameObject.GetComponent<UILabel>().text.ToString());
+		// Which count is set depends only on the grandparent's name matching exactly.
+		if (gameObject.transform.parent.transform.parent.name == "Weight Scroll View")
+		{
+			MainScriptReference.instance.trainScreenHandler.weightCount = i;
+		}
+		else
+		{
+			MainScriptReference.instance.trainScreenHandler.repCount = i;
+		}
+	}
+}
