@@ -32,7 +32,7 @@ public class Loading : MonoBehaviour {
 
     IEnumerator DisplayLoadingProgess()
     {
-        if (GameManager.internetAvailability == NetworkReachability.NotReachable)
+        if (GameManager.internetAvailability == GameManager.InternetAvailability.Available)
         {
             if (PlayerPrefs.HasKey("user_id"))
             {

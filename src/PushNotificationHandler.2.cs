@@ -4,10 +4,9 @@ using System;
 using System.Collections.Generic;
 
 // all local notification code lives here
-public class PushNotificationHandler : MonoBehaviour {
+public partial class PushNotificationHandler : MonoBehaviour {
 
 	#region internal members
-	private static PushNotificationHandler _instance;
 	
 	
 	#endregion
@@ -16,28 +15,6 @@ public class PushNotificationHandler : MonoBehaviour {
 	
 	#region delegate properties
 	
-	public static PushNotificationHandler instance {
-		
-		get{
-			if (!_instance) {
-				// check if an PushNotificationHandler is already available in the scene graph
-				_instance = FindObjectOfType (typeof(PushNotificationHandler))as PushNotificationHandler;
-				
-				// nope, create a new one
-				if (!_instance) {
-					GameObject obj = new GameObject ();
-					obj.name = GameConstants.NOTIFICATION_CONTROLLER;
-					
-					_instance = obj.AddComponent (typeof(PushNotificationHandler))as PushNotificationHandler;
-					// mark the game object - don't destroy it on load
-					DontDestroyOnLoad (obj);
-				}
-			}
-			
-			return _instance;
-		}
-			
-		}
 	#endregion
 	void Start ()
 	{
@@ -51,24 +28,6 @@ public class PushNotificationHandler : MonoBehaviour {
 	private DateTime _t4Time;
 
 	
-	public void SetNotifications(DateTime t1Time, DateTime t2Time, DateTime t3Time, DateTime t4Time)
-	{
-		// clear the previously set notifications first
-		ClearNotifications();
-		
-		this._t1Time = t1Time;
-		this._t2Time = t2Time;
-		this._t3Time = t3Time;
-		this._t4Time = t4Time;
-		
-		AddNotification(t1Time, ZYMConstants.T1_SET_TXT);
-		AddNotification(t2Time, ZYMConstants.T2_SET_TXT);
-		AddNotification(t3Time, ZYMConstants.T3_SET_TXT);
-		AddNotification(t4Time, ZYMConstants.T4_SET_TXT);
-				
-		
-		isNotificationsInitialized = true;	
-	}
 	
 	///////////
 	// clear all notifications

@@ -5,7 +5,7 @@ using System;
 /// Keeps one persistent copy that schedules the hunger reminders and the energy-restored local
 /// notification.
 /// </summary>
-public class PushNotificationHandler : MonoBehaviour
+public partial class PushNotificationHandler : MonoBehaviour
 {
 	private static PushNotificationHandler _instance;
 

@@ -25,7 +25,7 @@ public class RotatorScript : MonoBehaviour
 				Event current = Event.current;
 				if (current.isMouse)
 				{
-					if (current.type == EventType.MouseDrag && GameManager.instance.trainState == GameManager.TrainState.OFF)
+					if (current.type == EventType.MouseDrag && GameManager.instance.trainState == GameManager.TrainState.selection)
 					{
 						// A drag must move more than 20 pixels in one event to count, so small
 						// jitters do not rotate.
