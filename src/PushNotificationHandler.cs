@@ -83,7 +83,7 @@ public partial class PushNotificationHandler : MonoBehaviour
 			notificationAt30.delay = temp;
 			notificationAt30.send();
 
-			notificationAt24Hr.title = "You nead to eat!";
+			notificationAt24Hr.title = "You need to eat!";
 			notificationAt24Hr.message = "Eat Something! Feed the Temple!";
 			notificationAt24Hr.useSound = true;
 			notificationAt24Hr.useVibration = true;

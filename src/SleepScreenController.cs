@@ -32,7 +32,6 @@ public class SleepScreenController : MonoBehaviour
 			}else
 			{
 				WebServiceManager.instance.CallSleepUser();
-				PushNotificationHandler.instance.SetSleepNotification();
 				// The zoom button is hidden for the whole sleep and shown again on wake-up.
 				MainScriptReference.instance.pinchZoom.zoomBtn.SetActive(false);
 			}
@@ -67,6 +66,8 @@ public class SleepScreenController : MonoBehaviour
 			isLocked = true;
 			// Change sleepBtn text
 			sleepBtnLbl.text = "Wake Up";
+			// The new sleep's duration is known now, so the energy-restored notification is set here.
+			PushNotificationHandler.instance.SetSleepNotification();
 			
 			// The first tick comes after 60 seconds, not at once, because the label was just set
 			// above.
