@@ -1208,7 +1208,7 @@ public class WebServiceManager : MonoBehaviour
 				if (N ["error_msg"].ToString ().Equals ("insuficient account balance")) {
 					GameManager.instance.ActivatePopUp(new GameObject[]{MainScriptReference.instance.eatScreenHandler.BuyCoins});
 				}else{
-					ShowPopup (string.Empty, N ["error_code"].ToString (), "Close");	
+					ShowPopup (string.Empty, N ["error_msg"].ToString (), "Close");	
 				}
 				
 			} else {
@@ -1402,7 +1402,7 @@ public class WebServiceManager : MonoBehaviour
 		try {
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
 			if (N ["error_code"].ToString () == "1") {
-				ShowPopup(N ["error_code"].ToString ());
+				ShowPopup(N ["error_msg"].ToString ());
 			} else {
 				IDictionary N1 = (IDictionary)N ["data"];
 				// stores to info to the entities as well
@@ -2982,8 +2982,10 @@ public class WebServiceManager : MonoBehaviour
 	
 	internal void ShowProgressBar ()
 	{
+		// HideProgressBar clears isBackground, so the flag is read first.
+		bool background = isBackground;
 		HideProgressBar ();
-		if (!isBackground) {
+		if (!background) {
 			if(!GameManager.instance.isPopUP)
 				GameManager.instance.BlockInputALL (true);
 			EtceteraAndroid.showProgressDialog ("Creating", "We are mentally and physically preparing your character...");
