@@ -14,16 +14,16 @@ public class RepBtnScript : MonoBehaviour
 	/// </summary>
 	private void OnClick()
 	{
-		// The first child's label must hold a plain integer, or int.Parse throws.
-		i = int.Parse(gameObject.transform.GetChild(0).gameObject.GetComponent<UILabel>().text.ToString());
+		// The first child's label holds the count: a whole number of reps, or a weight such as 7.5.
+		number = gameObject.transform.GetChild(0).gameObject.GetComponent<UILabel>().text.ToString();
 		// Which count is set depends only on the grandparent's name matching exactly.
 		if (gameObject.transform.parent.transform.parent.name == "Weight Scroll View")
 		{
-			MainScriptReference.instance.trainScreenHandler.weightCount = i;
+			MainScriptReference.instance.trainScreenHandler.weightCount = float.Parse(number);
 		}
 		else
 		{
-			MainScriptReference.instance.trainScreenHandler.repCount = i;
+			MainScriptReference.instance.trainScreenHandler.repCount = int.Parse(number);
 		}
 	}
 }
