@@ -19,7 +19,7 @@ public static class PlayActions
 			if (user.Energy < Tables.EnergyCost("N"))
 				return Reply.Error("1", "not enough energy");
 			string muscle = f["name"].Trim().ToLowerInvariant();
-			return Reply.Ok(ExerciseList(e => e.Type != "C" && e.Muscles.Contains(muscle)));
+			return Reply.Ok(ExerciseList(e => (e.Type != "C" || e.Name == "run") && e.Muscles.Contains(muscle)));
 		case "checkUserPotential": return CheckPotential(user, f);
 		case "addUserZymInfo": return AddExercise(user, f);
 		}
