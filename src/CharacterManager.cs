@@ -205,7 +205,8 @@ public class CharacterManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Forgets the saved login, leaves Facebook, cancels the reminders and goes to the login scene.
+	/// Forgets the saved login and skin, leaves Facebook, cancels the reminders, drops the persistent
+	/// objects that hold this scene's objects and goes to the login scene.
 	/// </summary>
 	public void LogoutUser()
 	{
@@ -220,6 +221,15 @@ public class CharacterManager : MonoBehaviour
 
 		PushNotificationHandler.instance.CancelNotifications();
 		PushNotificationHandler.instance.CancelSleepNotification();
+
+		// The next user's skin is downloaded again: SaveJPG never overwrites this file.
+		DeleteFile();
+
+		// These persist across loads but hold this scene's objects; the next game scene brings new ones.
+		Destroy(NormalMapper.instance.gameObject);
+		Destroy(MainScriptReference.instance.gameObject);
+		Destroy(InAppCoinPurchaseScript.instance.gameObject);
+		Destroy(PushNotificationHandler.instance.gameObject);
 
 		Application.LoadLevel(1);
 	}
