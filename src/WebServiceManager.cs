@@ -1950,6 +1950,8 @@ public class WebServiceManager : MonoBehaviour
 				MainScriptReference.instance.trainScreenHandler.ButtonEnabler ();
 				ShowPopup("Not Enough Energy!","Eat or rest to increase your energy.","OK");
 			} else {
+				// Clears the last muscle's items first: clearing a filled grid also empties this list.
+				MainScriptReference.instance.trainScreenHandler.DestroyItems ();
 				if (GameManager.instance.getExerciseNameEntityList != null)
 					GameManager.instance.getExerciseNameEntityList.Clear ();
 				GameManager.instance.getExerciseNameEntityList = new List<GameManager.GetExerciseNameEntity> ();
@@ -1958,7 +1960,6 @@ public class WebServiceManager : MonoBehaviour
 					GameManager.instance.getExerciseNameEntityList.Add (new GameManager.GetExerciseNameEntity (N2 ["exe_name"].ToString (), N2 ["exe_id"].ToString (), N2 ["type"].ToString ()));
 				}
 				
-				MainScriptReference.instance.trainScreenHandler.DestroyItems ();
 				if (this.selectedMuscleLevel < 7) {
 					for (int j = 0; j < GameManager.instance.getExerciseNameEntityList.Count; j++) {
 						if (GameManager.instance.getExerciseNameEntityList [j].exe_id == "2") {
@@ -3026,10 +3027,10 @@ public class WebServiceManager : MonoBehaviour
 		TimeSpan t = TimeSpan.FromSeconds (seconds);
 		string hours = string.Empty;
 		string minutes = string.Empty;
-		if (t.Hours < 10)
-			hours = "0" + t.Hours;
+		if (t.TotalHours < 10)
+			hours = "0" + (int)t.TotalHours;
 		else
-			hours = string.Empty + t.Hours;
+			hours = string.Empty + (int)t.TotalHours;
 		if (t.Minutes < 10)
 			minutes = "0" + t.Minutes;
 		else
