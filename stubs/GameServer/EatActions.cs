@@ -59,12 +59,12 @@ public static class EatActions
 		string kind = snack ? "snack" : "meal";
 		int level = Tables.FoodLevel(u, slot);
 		return Reply.Ok(new Obj {
-			[kind] = Tables.FoodName(slot, level), ["level"] = Reply.S(level), ["meal_snack"] = slot, ["cost"] = "0", ["user_id"] = u.Id,
+			[kind] = Tables.FoodName(slot, level), ["level"] = Reply.S(level), ["meal_snack"] = slot, ["cost"] = Reply.S(Tables.FoodCost(snack, level)), ["user_id"] = u.Id,
 			[kind + "_hunger"] = Reply.S(Tables.FoodHunger(snack, level)), [kind + "_energy"] = Reply.S(Tables.FoodEnergy(snack, level))
 		});
 	}
 
-	/// <summary>status "1" eats the slot's food (hunger, energy, last meal); "0" opens the slot again.</summary>
+	/// <summary>status "1" eats the slot's food (coins, hunger, energy, last meal); "0" opens the slot again.</summary>
 	static Obj LockMealSnack(GameUser u, Fields f, DateTime now)
 	{
 		string slot = f["meal_snack"];
@@ -75,6 +75,9 @@ public static class EatActions
 		if (f["status"] == "1") {
 			if (EatenRecently(u, slot, now))
 				return Reply.Error("1", "this meal is not available yet");
+			if (u.Coins < Tables.FoodCost(snack, level))
+				return Reply.Error("1", Reply.NoCoins);
+			u.Coins -= Tables.FoodCost(snack, level);
 			u.Hunger = Math.Min(u.MaxHunger, Tables.Hunger(u, now) + Tables.FoodHunger(snack, level));
 			u.Energy = Math.Min(u.MaxEnergy, u.Energy + Tables.FoodEnergy(snack, level));
 			u.LastAte = u.Modified = now;
@@ -85,7 +88,7 @@ public static class EatActions
 		}
 		return Reply.Ok(new Obj {
 			["date_time_track"] = u.SlotsUsed.TryGetValue(slot, out DateTime eaten) ? GameStore.Stamp(eaten) : GameStore.NoStamp,
-			["status"] = f["status"] == "1" ? "1" : "0", ["level"] = Reply.S(level), ["cost"] = "0",
+			["status"] = f["status"] == "1" ? "1" : "0", ["level"] = Reply.S(level), ["cost"] = f["status"] == "1" ? Reply.S(Tables.FoodCost(snack, level)) : "0",
 			["energy"] = Reply.S(u.Energy), ["hunger"] = Reply.S(Tables.Hunger(u, now))
 		});
 	}

@@ -77,6 +77,9 @@ public static class Tables
 	public static int FoodEnergy(bool snack, int level) => snack ? 10 + 3 * (level - 1) : 20 + 5 * (level - 1);
 
 	public static int UpgradeCost(bool snack, int level) => (snack ? 50 : 100) * level;
+
+	/// <summary>Coins a meal or snack of that level costs when eaten.</summary>
+	public static int FoodCost(bool snack, int level) => (snack ? 5 : 10) * level;
 	#endregion
 
 	public static int AccessoryCost(int level) => 150 * level;

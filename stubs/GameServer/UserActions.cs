@@ -170,12 +170,13 @@ public static class UserActions
 			["sleep_duration"] = PlayActions.SleepDuration(u.Sleeping ? u.SleepMinutes : 0),
 		};
 		Supplement running = Array.Find(Tables.Supplements, s => s.Name == u.ActiveSupplement);
+		// diff is the time left; status "0" is running, which the client's minute repeater counts down.
 		if (running != null && now < u.SupplementStart.AddHours(running.Hours)) {
 			data["supplement"] = new List<Obj> { new() {
 				["diff"] = GameStore.Clock(u.SupplementStart.AddHours(running.Hours) - now), ["hours"] = Reply.S(running.Hours),
 				["energy"] = Reply.S(running.Energy), ["strength"] = Reply.S(running.Strength),
 				["base_max_energy"] = Reply.S(u.MaxEnergy), ["base_energy"] = Reply.S(u.Energy), ["max_energy"] = Reply.S(u.MaxEnergy),
-				["name"] = running.Name, ["status"] = "1"
+				["name"] = running.Name, ["status"] = "0"
 			} };
 		}
 		return data;

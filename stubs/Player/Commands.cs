@@ -15,6 +15,8 @@ public static class Commands
 	/// <summary>Runs one command line; true when frames should run and the changes be shown.</summary>
 	public static bool Run(Session session, string line)
 	{
+		// `type` keeps trailing spaces: a blank entry is text too.
+		string typed = line.TrimStart().TrimEnd('\r');
 		line = line.Trim();
 		if (line == "" || line.StartsWith("#")) return false;
 		int sp = line.IndexOf(' ');
@@ -32,8 +34,8 @@ public static class Commands
 			UIInput input = g != null ? g.GetComponent<UIInput>() : null;
 			if (input == null) return Error("no input named '" + (words.Length > 0 ? words[0] : "") + "'");
 			if (!g.activeInHierarchy) return Error("'" + words[0] + "' is not shown");
-			int at = line.IndexOf(words[0], 4) + words[0].Length;
-			input.value = at < line.Length ? line.Substring(at + 1) : "";
+			int at = typed.IndexOf(words[0], 4) + words[0].Length;
+			input.value = at < typed.Length ? typed.Substring(at + 1) : "";
 			return true;
 		case "press":
 			int dot = words.Length > 0 ? words[0].LastIndexOf('.') : -1;
@@ -56,7 +58,9 @@ public static class Commands
 			g.SendMessage("OnClick");
 			return true;
 		case "center":
-			g = Find(rest);
+			// The child of a centring scroll view by that name first: an exercise item may share it (run).
+			g = Session.All().Where(o => o.name == rest && o.transform.parent != null && o.transform.parent.GetComponentInParent<UICenterOnChild>() != null)
+				.OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault() ?? Find(rest);
 			UICenterOnChild center = g != null && g.transform.parent != null ? g.transform.parent.GetComponentInParent<UICenterOnChild>() : null;
 			if (center == null) return Error("no scroll view centres '" + rest + "'");
 			if (!g.activeInHierarchy) return Error("'" + rest + "' is not shown");
@@ -172,6 +176,8 @@ public static class Commands
 			CharacterManager cm = CharacterManager.instance;
 			rw.charRenderer = cm != null && cm.skinMeshRenderer != null ? cm.skinMeshRenderer : new GameObject("charRenderer").AddComponent<SkinnedMeshRenderer>();
 			if (rw.charRenderer.sharedMaterial == null) rw.charRenderer.sharedMaterial = new Material();
+			// The accessory's tint as the scene sets it (Reset sets the same): white keeps its own colours.
+			rw.accessoryColor = new Color(1, 1, 1);
 		}
 		return true;
 	}

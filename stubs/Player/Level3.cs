@@ -132,6 +132,12 @@ public static partial class Scenes
 		SettingScreenHandler sh = Get<SettingScreenHandler>(settings);
 		WireAll();
 		sh.soundToggle.value = sh.musicToggle.value = true;
+		// The scene's own BaseManager copy: its Awake sets the two toggles from "Sound" and "Music", then it destroys itself.
+		Go("BaseManager", null, typeof(BaseManager));
+		// The texts the scene's labels are saved with.
+		Get<SleepScreenController>(sleep).sleepBtnLbl.text = "Sleep";
+		Get<SleepScreenController>(sleep).sleepTimer.text = Get<WorkScreenHandler>(work).timerLabel.text = "00:00";
+		Get<WorkScreenHandler>(work).workLabel.text = "Go To Work";
 
 		HomeScreenHandler hh = Get<HomeScreenHandler>(home);
 		foreach (string n in ("RookieChild AmateurChild ProChild MasterChild WarriorChild NoSkipChild UltimateChild SupplementChild "
@@ -148,12 +154,13 @@ public static partial class Scenes
 		Lay(eh, "-: HitM1Btn@M1 HitM2Btn@M2 HitM3Btn@M3 HitS1Btn@S1 HitS2Btn@S2 HitS3Btn@S3 SupplementBtn ClickUpgradeMealSnackBtn; "
 			+ "foodSelectedPopUp: icon FoodNameLabel HungerLabel EnergyLabel EatNowBtn CloseFoodSelected Close; confirmationPopUp: CloseConfirmation; "
 			+ "SupplementContainer: GoHardCount CreatineCount NitroCount RestBestCount ClickGoHardBtn ClickCreatineBtn ClickNitroBtn ClickRestBestBtn "
-			+ "SupplementContainerCloseBtn; BgSprite: ClickBgSpriteSelectBtn@BgSpriteSelectBtn ClickBgSpriteCloseBtn; "
-			+ "ConfirmationBG: ClickConfBGYesBtn ClickConfBGNoBtn; SupplementOverPopUp: SupplementOverPopUpCloseBtn; CanRepeatBG: canRepeatBgLabel CanRepeatBGCloseBtn; "
+			+ "SupplementContainerCloseBtn; BgSprite: CreatineText GoHardtext NitroText RestBestTexT ClickBgSpriteSelectBtn@BgSpriteSelectBtn ClickBgSpriteCloseBtn; "
+			+ "ConfirmationBG: ConfBG_NitroName ConfBG_GoHardName ConfBG_CreatineName ConfBG_RestBestName ClickConfBGYesBtn ClickConfBGNoBtn; "
+			+ "SupplementBar: GoHarderBCAAMixBrTxt CreatineMatrixBrTxt NitroPreworkoutBrTxt RestBestFormulaBrTxt; SupplementOverPopUp: SupplementOverPopUpCloseBtn; CanRepeatBG: canRepeatBgLabel CanRepeatBGCloseBtn; "
 			+ "UpgradeBG: ClickMealsLevelUpBtn ClickSnacksLevelUpBtn UpgradeBGCloseBtn; "
 			+ "UpgradePopUpBgMeal: BgMealCostLbl BgMealEngryLbl BgMealHungerLbl BgMealLevelLbl ClickMealUpGradeNowBtn UpgradePopUpBgMealCloseBtn; "
 			+ "UpgradePopUpBgSnack: BgSnackCostLbl BgSnackEngryLbl BgSnackHungerLbl BgSnackLevelLbl ClickSnackUpGradeNowBtn UpgradePopUpBgSnackCloseBtn; "
-			+ "BlackPopupBG: finalCostLbl BlackPopupBGBuyBtn BlackPopupBGCancleBtn; Confirm: ConfirmCloseBtn; BuyCoins: BuyCoinsClose");
+			+ "BlackPopupBG: Interogate Confirm; Interogate: finalCostLbl BlackPopupBGBuyBtn BlackPopupBGCancleBtn; Confirm: ConfirmCloseBtn; BuyCoins: BuyCoinsClose");
 		Lay(th, "SelectMusclePopUp: MuscleGroupHeading muscleGroupSprite CloseMe@CloseExercises; selectRepPopUp: OnTrainPressedRep@TrainReps CloseMe@CloseReps; "
 			+ "selectWeightPopUpW: weightedPopUpHeading OnSelectPressedWeight@SelectWeight CloseMeWeightW@CloseWeight; "
 			+ "selectWeightPopUpR: OnTrainPressedWeight@TrainWeight CloseMeWeightR@CloseWeightReps; cardioPopUp: muscleGroupSpriteC OnTrainPressedCardio@TrainCardio CloseMeCardio@CloseCardio");
@@ -171,8 +178,8 @@ public static partial class Scenes
 			+ "ChangePasswordClicked ContactButtonPressed ResetUser LogoutButtonPressed; "
 			+ "ContactScreen: contactCategory contactDescription ContactScreenSubmitButtonPressed ContactScreenCancelButtonPressed; "
 			+ "contactScreenConfirmationPopUp: ContactScreenCloseButtonPressed; "
-			+ "PasswordScreen: oldPassword newPassword confirmNewPassword PasswordSubmitButtonPressed PasswordCancelButtonPressed; "
-			+ "PasswordPopUp: PasswordCloseButtonPressed; resetPanel: ResetYesPressed ResetNoPressed; logOutPanel: LogoutYesPressed LogoutNoPressed");
+			+ "PasswordScreen: oldPassword newPassword confirmNewPassword changePasswordInvalidSprite PasswordSubmitButtonPressed PasswordCancelButtonPressed; "
+			+ "PasswordPopUp: passwordScreenSuccessLabel passwordScreenFailedLabel PasswordCloseButtonPressed; resetPanel: ResetYesPressed ResetNoPressed; logOutPanel: LogoutYesPressed LogoutNoPressed");
 		Lay(Get<TopPanelMover>(top), "-: CallPanelDown@collapsedPanelButton LevelValueLabel CoinLabel StrengthLabel; "
 			+ "floatingPanel: expandedPanelButton CallPanelUp@expandedPanelButton expBar hungerBar energyBar");
 		Lay(Get<BottomBarController>(bottom), "-: HomeScreen@HomeBtn EatScreen@EatBtn TrainScreen@TrainBtn SleepScreen@RestBtn "

@@ -41,6 +41,7 @@ public class Session
 		s.Startup = s.Capture(() => {
 			// A fresh start, as a new process would have: nothing left from an earlier session.
 			EngineLoop.Reset();
+			GoogleIABManager.Reset();
 			EngineLoop.LevelBuilder = Scenes.Build;
 			EngineLoop.LoadFirstLevel();
 			EngineLoop.Settle();
@@ -116,7 +117,15 @@ public class Session
 	static string Text(Component c)
 	{
 		UILabel l = c as UILabel;
+		UIProgressBar bar = c as UIProgressBar;
+		// A scroll bar shows its thumb's size (the game's hunger, energy and supplement bars), a slider its value.
+		if (bar != null) return (bar is UIScrollBar ? ((UIScrollBar)bar).barSize : bar.value).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
 		return l != null ? l.text : ((UIInput)c).value ?? "";
+	}
+
+	static string Kind(Component c)
+	{
+		return c is UILabel ? "[label] " : c is UIInput ? "[input] " : "[bar] ";
 	}
 
 	// Panels and the objects scripts toggle, as far as they can be seen.
@@ -146,10 +155,10 @@ public class Session
 				Console.WriteLine("[hidden] " + g.name);
 		}
 		visible = now;
-		foreach (Component c in Shown<UILabel>().Cast<Component>().Concat(Shown<UIInput>())) {
+		foreach (Component c in Shown<UILabel>().Cast<Component>().Concat(Shown<UIInput>()).Concat(Shown<UIProgressBar>())) {
 			string old, text = Text(c);
 			if (!texts.TryGetValue(c, out old)) old = "";
-			if (text != old && print) Console.WriteLine((c is UILabel ? "[label] " : "[input] ") + Name(c) + ": " + text);
+			if (text != old && print) Console.WriteLine(Kind(c) + Name(c) + ": " + text);
 			texts[c] = text;
 		}
 		foreach (Component c in texts.Keys.Where(k => k == null).ToList()) texts.Remove(c);
@@ -163,6 +172,7 @@ public class Session
 			Console.WriteLine((g.GetComponent<UIPanel>() != null ? "[panel] " : "[popup] ") + g.name);
 		foreach (UILabel l in Shown<UILabel>()) Console.WriteLine("[label] " + Name(l) + ": " + l.text);
 		foreach (UIInput i in Shown<UIInput>()) Console.WriteLine("[input] " + i.name + ": " + i.value);
+		foreach (UIProgressBar p in Shown<UIProgressBar>()) Console.WriteLine("[bar] " + p.name + ": " + Text(p));
 		foreach (UIButton b in Shown<UIButton>()) {
 			TapTarget t = b.GetComponent<TapTarget>();
 			MonoBehaviour handler = b.GetComponentsInChildren<MonoBehaviour>(true)

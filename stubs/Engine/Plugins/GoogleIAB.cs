@@ -28,6 +28,15 @@ public static class GoogleIABManager
 	public static event Action<string> billingNotSupportedEvent;
 #pragma warning restore CS0067
 
+	/// <summary>A fresh start, as a new process has it: no script listens yet.</summary>
+	public static void Reset()
+	{
+		purchaseSucceededEvent = null;
+		purchaseFailedEvent = null;
+		consumePurchaseFailedEvent = null;
+		billingNotSupportedEvent = null;
+	}
+
 	/// <summary>For tests only: reports p as bought. Nothing in the stand-in calls it.</summary>
 	public static void RaisePurchaseSucceeded(GooglePurchase p)
 	{
