@@ -47,7 +47,13 @@ public static class Commands
 			GameObject arg = null;
 			if (words.Length > 1 && (arg = Find(rest.Substring(words[0].Length).Trim())) == null) return Error("no object named '" + rest.Substring(words[0].Length).Trim() + "'");
 			if (Blocked()) return Error("input blocked");
-			Call(target, words[0].Substring(dot + 1), arg);
+			// The button wired to that handler is tapped, so a hidden or disabled one takes no tap.
+			TapTarget[] buttons = Session.All().Select(o => o.GetComponent<TapTarget>())
+				.Where(b => b != null && b.target != null && b.target.GetType() == type && b.method == words[0].Substring(dot + 1) && (arg == null || b.arg == arg)).ToArray();
+			TapTarget button = buttons.FirstOrDefault(b => b.gameObject.activeInHierarchy);
+			if (buttons.Length > 0 && button == null) return Error("the button of " + words[0] + " is not shown");
+			if (button != null) button.gameObject.SendMessage("OnClick");
+			else Call(target, words[0].Substring(dot + 1), arg);
 			return true;
 		case "click":
 			// A button may also be named by its handler method.

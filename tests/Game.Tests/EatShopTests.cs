@@ -61,8 +61,7 @@ public class EatShopTests
 		Assert.Equal("", Eat.M2.GetComponentInChildren<UILabel>().text);
 		Assert.False(user.SlotsUsed.ContainsKey("meal2"));
 
-		game.Run("press EatScreenHandler.HitS1Btn");
-		Assert.Equal(": this meal is not available yet", EtceteraAndroid.LastAlert);
+		Assert.Contains("[refused] S1 is disabled", game.Run("press EatScreenHandler.HitS1Btn"));
 		Assert.False(Shown(Eat.foodSelectedPopUp));
 
 		Change(user, u => u.Coins = 5);
