@@ -10,7 +10,7 @@ public class AccountTests
 	static string SkinFile { get { return Path.Combine(Application.persistentDataPath, "CharacterSkin.jpg"); } }
 
 	/// <summary>Name Your Champion through Face Type, then the Create Account form; ends on Tutorial1 when accepted.</summary>
-	static void CreateAccount(Session game, string name, string gender, string skin, string face, string email, string password)
+	internal static void CreateAccount(Session game, string name, string gender, string skin, string face, string email, string password)
 	{
 		game.Run("type userName " + name);
 		game.Run("press NameUrChampScript.OnContinue");
@@ -26,7 +26,7 @@ public class AccountTests
 		game.Run("press CreateAccountScript.Continue");
 	}
 
-	static string Tutorials(Session game)
+	internal static string Tutorials(Session game)
 	{
 		string shown = "";
 		foreach (string n in new[] { "1", "2", "3", "5", "6", "7", "8", "10" })

@@ -389,13 +389,9 @@ public class MainScreenTests
 	{
 		string name = "n" + Guid.NewGuid().ToString("N").Substring(0, 10);
 		Session game = GameHost.Start();
-		foreach (string command in new[] { "press LoginHandlerScript.CreateAccount", "type userName " + name, "press NameUrChampScript.OnContinue",
-			"press GenderSelector.MaleSelected", "press GenderSelector.SkinPanel", "press SkinSelector.SkinSelectionMid", "press SkinSelector.Continue",
-			"press SelectFaceScreenScript.OnClickContinue", "type email " + name + "@example.com", "type password secret1",
-			"press CreateAccountScript.Continue", "press LoginHandlerScript.Tutorial1", "press LoginHandlerScript.Tutorial2",
-			"press LoginHandlerScript.Tutorial3", "press LoginHandlerScript.Tutorial5", "press LoginHandlerScript.Tutorial6",
-			"press LoginHandlerScript.Tutorial7", "press LoginHandlerScript.Tutorial8", "press LoginHandlerScript.Tutorial10" })
-			game.Run(command);
+		game.Run("press LoginHandlerScript.CreateAccount");
+		AccountTests.CreateAccount(game, name, "M", "Mid", "Face1", name + "@example.com", "secret1");
+		AccountTests.Tutorials(game);
 		Assert.Equal(3, Application.loadedLevel);
 		string[] reminders = { "149 minutes", "239 minutes", "1439 minutes", "2879 minutes" };
 		Assert.Equal(reminders.Select(d => "You need to eat!|Eat Something! Feed the Temple!|" + d), ELANNotification.Sent);
