@@ -20,7 +20,7 @@ public class ExerciseBtnScript : MonoBehaviour
 		trainScreen.exe_type = exercise.type;
 
 		// The exercise name is the animation's name. Cardio starts on "run", as the cardio scroll
-		// does until run, jog or sprint is centred.
+		// does until run, jog or sprint is centred; exerName names the cardio that Train sends.
 		GameManager.instance.AnimName = exercise.exe_name;
 		if (exercise.type == "C" && exercise.exe_name != "run" && exercise.exe_name != "jog" && exercise.exe_name != "sprint")
 		{
@@ -39,6 +39,7 @@ public class ExerciseBtnScript : MonoBehaviour
 				WebServiceManager.instance.CallCheckUserPotential(exercise.exe_id, exercise.type);
 				break;
 			case "C":
+				trainScreen.exerName = GameManager.instance.AnimName;
 				GameManager.instance.ActivatePopUp(trainScreen.cardioPopUp);
 				trainScreen.CallCardioDrag();
 				break;

@@ -92,28 +92,53 @@ public class TrainTests
 	{
 		GameUser user = GameHost.NewUser();
 		Session game = OnTrain(user);
-		Assert.Contains("[label] run: Run", game.Run("click Quads"));
-		Assert.Contains("[shown] cardioPopUp", game.Run("click run"));
-		Assert.Equal("train figure_run", Train.muscleGroupSpriteC.spriteName);
-		game.Run("center jog");
-		Assert.Equal("jog", GameManager.instance.AnimName);
+		var sent = new System.Collections.Generic.List<string>();
+		WWW.Log = (url, form) => { if (form.Contains("addUserZymInfo")) sent.Add(form); };
+		try
+		{
+			// Train at once, with nothing centred: the shown cardio, run, is played and sent.
+			Assert.Contains("[label] run: Run", game.Run("click Quads"));
+			Assert.Contains("[shown] cardioPopUp", game.Run("click run"));
+			Assert.Equal("train figure_run", Train.muscleGroupSpriteC.spriteName);
+			game.Run("press TrainScreenHandler.OnTrainPressedCardio");
+			Assert.True(CharacterAnimation.IsPlaying("RunLOOP"));
+			Assert.Contains("[alert] Feel The Burn!: 15 XP Earned!", game.Run("wait 3"));
+			Assert.Contains("exe_id=18&", Assert.Single(sent));
 
-		game.Run("press TrainScreenHandler.OnTrainPressedCardio");
-		Assert.True(CharacterAnimation.IsPlaying("RunLOOP"));
-		Assert.Equal(0.8f, CharacterAnimation["RunLOOP"].speed);
-		Assert.True(CharacterManager.instance.TMill.activeSelf);
-		Assert.Contains("[alert] Feel The Burn!: 15 XP Earned!", game.Run("wait 3"));
-		Assert.False(CharacterManager.instance.TMill.activeSelf);
-		Assert.Equal(1, user.EnduranceCount);
-		Assert.Equal(15, user.Experience);
+			// The run leaves the character turned; a swipe brings the front buttons back.
+			game.Run("drag 30 0");
+			game.Run("click Quads");
+			game.Run("click run");
+			game.Run("center jog");
+			Assert.Equal("jog", GameManager.instance.AnimName);
+			game.Run("press TrainScreenHandler.OnTrainPressedCardio");
+			Assert.True(CharacterAnimation.IsPlaying("RunLOOP"));
+			Assert.Equal(0.8f, CharacterAnimation["RunLOOP"].speed);
+			Assert.True(CharacterManager.instance.TMill.activeSelf);
+			Assert.Contains("[alert] Feel The Burn!: 15 XP Earned!", game.Run("wait 3"));
+			Assert.False(CharacterManager.instance.TMill.activeSelf);
+			Assert.Contains("exe_id=19&", sent[1]);
+			Assert.Equal(2, user.EnduranceCount);
+			Assert.Equal(30, user.Experience);
 
-		// The run leaves the character turned; a swipe brings the front buttons back, and the
-		// exercise items left from the run must not empty the next muscle's list.
-		game.Run("drag 30 0");
-		string next = game.Run("click Quads");
-		Assert.DoesNotContain("You cannot do this yet", next);
-		Assert.Contains("[label] freesquat: Free Squat", next);
-		Assert.Equal(4, Train.gridExerciseName.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+			// A run after the jog sends run again, and the exercise items left from the last
+			// popup must not empty the next muscle's list.
+			game.Run("drag 30 0");
+			game.Run("click Quads");
+			game.Run("click run");
+			game.Run("press TrainScreenHandler.OnTrainPressedCardio");
+			game.Run("wait 3");
+			Assert.Contains("exe_id=18&", sent[2]);
+			game.Run("drag 30 0");
+			string next = game.Run("click Quads");
+			Assert.DoesNotContain("You cannot do this yet", next);
+			Assert.Contains("[label] freesquat: Free Squat", next);
+			Assert.Equal(4, Train.gridExerciseName.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		}
+		finally
+		{
+			WWW.Log = null;
+		}
 	}
 
 	[Fact]
