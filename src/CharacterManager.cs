@@ -222,6 +222,9 @@ public class CharacterManager : MonoBehaviour
 		PushNotificationHandler.instance.CancelNotifications();
 		PushNotificationHandler.instance.CancelSleepNotification();
 
+		// The old user's background checks run on WebServiceManager, which outlives this scene.
+		WebServiceManager.instance.StopAllCoroutines();
+
 		// The next user's skin is downloaded again: SaveJPG never overwrites this file.
 		DeleteFile();
 

@@ -276,14 +276,29 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void LogOutOpensTheLogInScreenAndTheNextStartStaysThere()
+	public void LogOutOpensTheLogInScreenStopsTheOldChecksAndTheNextStartStaysThere()
 	{
-		Session game = GameHost.LogIn(GameHost.NewUser());
+		GameUser user = GameHost.NewUser();
+		GameStore.UpdateUser(user.Id, u => { u.Coins = 321; u.MusclePoints["abs"] = 96; });
+		Session game = GameHost.LogIn(user);
 
-		Assert.Contains("[shown] Login Screen", LogOut(game));
+		// Past the 85 s and 100 s background checks, in the game and on the log-in screen.
+		string run = game.Run("wait 110");
+		Assert.Contains("[shown] Login Screen", run += LogOut(game));
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.False(PlayerPrefs.HasKey("user_id"));
+		run += game.Run("wait 130");
+		game.Run("type userfield " + user.Name);
+		game.Run("type passfield " + user.Password);
+		run += game.Run("press LoginHandlerScript.LogIn");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.DoesNotContain("[exception]", run);
+		TopPanelMover top = MainScriptReference.instance.topPanelMover;
+		Assert.Equal("321", top.CoinLabel.text);
+		Assert.Equal("13", top.StrengthLabel.text);
+		Assert.Equal("1", top.LevelValueLabel.text);
 
+		LogOut(game);
 		game = GameHost.Start(Application.persistentDataPath);
 		Assert.Equal(1, Application.loadedLevel);
 	}

@@ -54,6 +54,11 @@ namespace UnityEngine
 			Scheduler.StopByName(this, methodName);
 		}
 
+		public void StopAllCoroutines()
+		{
+			Scheduler.StopAll(this);
+		}
+
 		/// <summary>Calls the named method (private included) after time seconds of game time.</summary>
 		public void Invoke(string methodName, float time)
 		{
