@@ -73,7 +73,8 @@ public class CharacterManager : MonoBehaviour
 
 	/// <summary>
 	/// Makes the character for UserInfoDetailC.user_gender, shows the face user_head, puts on the
-	/// skin (the saved CharacterSkin.jpg, else the bare skin user_skin) and fills the fields.
+	/// skin (the saved CharacterSkin.jpg, else the bare skin user_skin until the server's skin is
+	/// downloaded) and fills the fields.
 	/// </summary>
 	public void SpawnCharacter()
 	{
@@ -115,7 +116,9 @@ public class CharacterManager : MonoBehaviour
 		}
 		else
 		{
+			// The server keeps the skin once it has one; its download puts it on through SaveJPG.
 			skinMeshRenderer.material.mainTexture = BareSkin();
+			WebServiceManager.instance.StartCoroutine(WebServiceManager.instance.GetCharacterSkin());
 		}
 	}
 

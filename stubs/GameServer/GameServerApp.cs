@@ -43,7 +43,7 @@ public static class GameServerApp
 			byte[] image;
 			lock (GameStore.Sync)
 				image = store.ById(Path.GetFileNameWithoutExtension(file))?.Image;
-			return Results.Bytes(image ?? ShopActions.BlankJpeg, "image/jpeg");
+			return image == null ? Results.NotFound() : Results.Bytes(image, "image/jpeg");
 		});
 		Map(app, "/user/post", UserActions.Handle);
 		Map(app, "/user/checkusernameexist", UserActions.CheckName);

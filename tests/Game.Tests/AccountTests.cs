@@ -41,7 +41,7 @@ public class AccountTests
 		return game.Run("press SettingScreenHandler.LogoutYesPressed");
 	}
 
-	static byte[] RedJpeg()
+	internal static byte[] RedJpeg()
 	{
 		Texture2D red = new Texture2D(8, 8);
 		Color[] pixels = new Color[64];
@@ -50,7 +50,7 @@ public class AccountTests
 		return red.EncodeToJPG();
 	}
 
-	static bool WearsRedSkin()
+	internal static bool WearsRedSkin()
 	{
 		Color c = ((Texture2D)CharacterManager.instance.skinMeshRenderer.material.mainTexture).GetPixels()[0];
 		return c.r > 0.8f && c.g < 0.2f;

@@ -205,6 +205,7 @@ public class EatShopTests
 	public void BuyingAnAccessoryTakesCoinsRaisesMaxEnergyAndPutsItOnTheSkinKeptOnTheServer()
 	{
 		GameUser user = GameHost.NewUser();
+		Change(user, u => u.Image = AccountTests.RedJpeg());
 		Session game = GameHost.LogIn(user);
 		game.Run("press BottomBarController.ShopScreen");
 		game.Run("press ShopScreenController.AccessoriesBtnPressed");
@@ -230,6 +231,23 @@ public class EatShopTests
 
 		game.Run("press ShopScreenController.AccessoriesBtnPressed");
 		Assert.Contains("[label] accLevelLbl: Level 2", game.Run("press ShopScreenController.ShortsBtnAccPressed"));
+
+		// The next start logs in by itself and puts on the skin the server keeps, and the next
+		// accessory is blended over that skin.
+		game = GameHost.Start(Application.persistentDataPath);
+		Assert.Equal(3, Application.loadedLevel);
+		Texture2D kept = new Texture2D(2, 2);
+		kept.LoadImage(user.Image);
+		Assert.Equal(kept.GetPixels32(), ((Texture2D)CharacterManager.instance.skinMeshRenderer.material.mainTexture).GetPixels32());
+		game.Run("press BottomBarController.ShopScreen");
+		game.Run("press ShopScreenController.AccessoriesBtnPressed");
+		game.Run("press ShopScreenController.GlovesBtnAccPressed");
+		game.Run("press ShopScreenController.UpgradeBtnAccPressed");
+		game.Run("press ShopScreenController.BuyBtnAccPressed");
+		Assert.Equal(1, user.Accessories["gloves"]);
+		Assert.True(AccountTests.WearsRedSkin());
+		kept.LoadImage(user.Image);
+		Assert.True(kept.GetPixels()[0].r > 0.8f);
 	}
 
 	[Fact]
