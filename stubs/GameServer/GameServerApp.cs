@@ -19,7 +19,8 @@ public static class GameServerApp
 
 	static readonly JsonSerializerOptions jsonOptions = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-	/// <summary>Builds the app on the loopback address of --urls (or ASPNETCORE_URLS, else DefaultUrl). Start it with StartAsync or Run.</summary>
+	/// <summary>Builds the app on the loopback address of --urls (or ASPNETCORE_URLS, else DefaultUrl), keeping its users in
+	/// the file of --data when given. Start it with StartAsync or Run.</summary>
 	public static WebApplication Build(string[] args)
 	{
 		var builder = WebApplication.CreateBuilder(new WebApplicationOptions {
@@ -35,7 +36,7 @@ public static class GameServerApp
 				throw new ArgumentException("The game's server stand-in listens on loopback only, not on " + url);
 		builder.WebHost.UseUrls(urls);
 		builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
-		builder.Services.AddSingleton<GameStore>();
+		builder.Services.AddSingleton(new GameStore(builder.Configuration["data"]));
 
 		var app = builder.Build();
 		app.MapGet("/", () => Results.Content(CheckPage, "text/html; charset=utf-8"));
@@ -71,8 +72,10 @@ public static class GameServerApp
 		app.MapMethods(path, new[] { "GET", "POST" }, async (HttpContext context, GameStore store) => {
 			Fields fields = await Fields.Read(context.Request);
 			Obj reply;
-			lock (GameStore.Sync)
+			lock (GameStore.Sync) {
 				reply = handler(store, fields);
+				store.Save();
+			}
 			return Results.Text(JsonSerializer.Serialize(reply, jsonOptions), "application/json", Encoding.UTF8);
 		});
 	}

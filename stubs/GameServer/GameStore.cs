@@ -1,6 +1,7 @@
-// Stand-in for the game's server: the users it keeps in memory, the time formats it sends, and the hooks for tests.
+// Stand-in for the game's server: the users it keeps (in memory, or in a file), the time formats it sends, and the hooks for tests.
 using System.Collections.Concurrent;
 using System.Globalization;
+using System.Text.Json;
 
 namespace GameServer;
 
@@ -39,9 +40,39 @@ public sealed class GameStore
 	public static readonly object Sync = new();
 	static int lastId;
 	static readonly ConcurrentDictionary<string, GameUser> everyUser = new();
+	static readonly JsonSerializerOptions fileOptions = new() { IncludeFields = true };
 	readonly List<GameUser> users = new();
+	readonly string dataFile;
+	string saved;
+
+	/// <summary>With a dataFile (--data), the users stored there are read now and Save writes them back; else they stay in memory.</summary>
+	public GameStore(string dataFile)
+	{
+		this.dataFile = dataFile;
+		if (dataFile == null || !File.Exists(dataFile))
+			return;
+		saved = File.ReadAllText(dataFile);
+		foreach (GameUser user in JsonSerializer.Deserialize<List<GameUser>>(saved, fileOptions)) {
+			users.Add(user);
+			everyUser[user.Id] = user;
+			lastId = Math.Max(lastId, int.Parse(user.Id, CultureInfo.InvariantCulture));
+		}
+	}
 
 	public IReadOnlyList<GameUser> Users => users;
+
+	/// <summary>Writes the users to the data file when they changed since it was last read or written.</summary>
+	public void Save()
+	{
+		if (dataFile == null)
+			return;
+		string json = JsonSerializer.Serialize(users, fileOptions);
+		if (json == saved)
+			return;
+		File.WriteAllText(dataFile + ".tmp", json);
+		File.Move(dataFile + ".tmp", dataFile, true);
+		saved = json;
+	}
 
 	public GameUser Add(GameUser user)
 	{
