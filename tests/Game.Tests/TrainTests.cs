@@ -92,7 +92,7 @@ public class TrainTests
 	{
 		GameUser user = GameHost.NewUser();
 		Session game = OnTrain(user);
-		var sent = new System.Collections.Generic.List<string>();
+		var sent = new List<string>();
 		WWW.Log = (url, form) => { if (form.Contains("addUserZymInfo")) sent.Add(form); };
 		try
 		{
