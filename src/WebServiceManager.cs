@@ -310,7 +310,11 @@ public class WebServiceManager : MonoBehaviour
 		yield return www;
 		if (www.error == null) {
 			DecodeMyAccountDetails (www.text.ToString ());
+		} else {
+			HideProgressBar ();
+			ShowPopup (string.Empty, "Network Failure", "Dismiss");
 		}
+		www.Dispose ();
 	}
 	
 	// decode my accout detail
@@ -451,6 +455,7 @@ public class WebServiceManager : MonoBehaviour
 			ShowPopup (string.Empty, "Network Failure", "Dismiss");	
 			
 		}
+		upload.Dispose ();
 	}
 	
 	private void DecodeAchievementData (string upload)

@@ -39,6 +39,14 @@ public static class GameHost
 		return Session.Start();
 	}
 
+	/// <summary>Runs the command with every request of the game failing, as with no network.</summary>
+	public static string Offline(Session game, string command)
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:0");
+		try { return game.Run(command); }
+		finally { Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServerApp.Address(Server)); }
+	}
+
 	/// <summary>A user stored on the server stand-in, as a sign-up would store it.</summary>
 	public static GameUser NewUser(string password = "secret1", string gender = "M")
 	{

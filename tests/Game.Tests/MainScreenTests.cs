@@ -65,6 +65,12 @@ public class MainScreenTests
 		Assert.Contains("[hidden] myAccPopUp", game.Run("press HomeScreenHandler.HidePopUp myAccPopUp"));
 		Assert.True(MainScriptReference.instance.Anchor.activeSelf);
 
+		// With no network the account popup says so and takes down the progress dialog.
+		string failed = GameHost.Offline(game, "press HomeScreenHandler.ShowPopUp myAccPopUp");
+		Assert.Contains("[alert] : Network Failure", failed);
+		Assert.False(EtceteraAndroid.ProgressShown);
+		game.Run("press HomeScreenHandler.HidePopUp myAccPopUp");
+
 		Assert.Contains("[shown] achievementPopup", game.Run("press HomeScreenHandler.ShowPopUp achievementPopup"));
 		Func<string, string> item = name => {
 			GameObject g = home.achievementListItems.Find(i => i.name == name);
