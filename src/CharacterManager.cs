@@ -228,7 +228,7 @@ public class CharacterManager : MonoBehaviour
 		// The old user's background checks run on WebServiceManager, which outlives this scene.
 		WebServiceManager.instance.StopAllCoroutines();
 
-		// The next user's skin is downloaded again: SaveJPG never overwrites this file.
+		// The next user's skin is downloaded again; one with none on the server must not get this one.
 		DeleteFile();
 
 		// These persist across loads but hold this scene's objects; the next game scene brings new ones.

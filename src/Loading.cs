@@ -88,7 +88,8 @@ public class Loading : MonoBehaviour {
             System.Collections.IDictionary jsonData1 = (System.Collections.IDictionary)MiniJSON.JsonDecode(upload);
             if (jsonData1["error_code"].ToString() == "1")
             {
-
+                WebServiceManager.instance.ShowPopup(jsonData1["error_msg"].ToString());
+                Application.LoadLevel(1);
             }
             else
             {

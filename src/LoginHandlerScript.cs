@@ -209,19 +209,20 @@ public class LoginHandlerScript : MonoBehaviour
 		// Wait for download to complete
 
 		byte[] _bytes = www.bytes;
-		yield return StartCoroutine (SaveJPG (_bytes));
+		if (www.error == null)
+		{
+			yield return StartCoroutine (SaveJPG (_bytes));
+		} else
+		{
+			LoginScriptReference.instance.ShowPopup (string.Empty, "Please Check Your Network Connection!", "Dismiss");
+		}
 	}
 	
 	public IEnumerator SaveJPG (byte[] bytes)
 	{
 		string path = System.IO.Path.Combine (Application.persistentDataPath,"CharacterSkin.jpg");
 
-		if (System.IO.File.Exists (path))
-		{
-		} else
-		{
-			System.IO.File.WriteAllBytes (path, bytes);
-		}
+		System.IO.File.WriteAllBytes (path, bytes);
 		yield return new WaitForEndOfFrame ();
 		StartCoroutine (CrucialDetail ());
 	}
@@ -255,7 +256,7 @@ public class LoginHandlerScript : MonoBehaviour
 
 			if (dict ["error_code"].ToString () == "1")
 			{
-				
+				WebServiceManager.instance.ShowPopup (dict ["error_msg"].ToString ());
 			} else
 			{
 				IDictionary userInfoDetail;

@@ -2685,7 +2685,7 @@ public class WebServiceManager : MonoBehaviour
 		
 		WWW upload = new WWW (SHOP_POST_URL, webForm);
 		yield return upload;
-		
+		HideProgressBar ();
 		if (upload.error == null) {
 			DecodeGetCharacterSkinValues (upload.text);
 		} else {
@@ -2714,7 +2714,9 @@ public class WebServiceManager : MonoBehaviour
 		WWW www = new WWW(imagePath);
 		yield return www;
 		_bytes=www.bytes;
-		yield return StartCoroutine(CombineTexture.Instance.SaveJPG(_bytes));
+		if (www.error == null)
+			yield return StartCoroutine(CombineTexture.Instance.SaveJPG(_bytes));
+		www.Dispose();
 	}
 	
 	

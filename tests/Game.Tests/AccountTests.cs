@@ -89,6 +89,53 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void ASkinDownloadThatFailsAtLogInSavesNothingAndTheNextTryTakesTheSkin()
+	{
+		GameUser user = GameHost.NewUser();
+		GameStore.UpdateUser(user.Id, u => u.Image = RedJpeg());
+		Session game = GameHost.Start();
+		// The image is gone from the server by the time the game fetches it.
+		WWW.Log = (url, form) => { if (url.Contains("/images/")) GameStore.UpdateUser(user.Id, u => u.Image = null); };
+		try
+		{
+			game.Run("type userfield " + user.Name);
+			game.Run("type passfield " + user.Password);
+			Assert.Contains("[alert] : Please Check Your Network Connection!", game.Run("press LoginHandlerScript.LogIn"));
+		}
+		finally
+		{
+			WWW.Log = null;
+		}
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.False(File.Exists(SkinFile));
+
+		GameStore.UpdateUser(user.Id, u => u.Image = RedJpeg());
+		game.Run("press LoginHandlerScript.LogIn");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.True(WearsRedSkin());
+	}
+
+	[Fact]
+	public void AStartWithASavedUserTheServerNoLongerKnowsOpensTheLogInScreenAndTheNextUserGetsItsOwnSkin()
+	{
+		GameUser gone = GameHost.NewUser(), next = GameHost.NewUser();
+		GameStore.UpdateUser(gone.Id, u => u.Image = new Texture2D(8, 8).EncodeToJPG());
+		GameStore.UpdateUser(next.Id, u => u.Image = RedJpeg());
+		GameHost.LogIn(gone);
+		Assert.True(File.Exists(SkinFile));
+		GameStore.UpdateUser(gone.Id, u => u.Id = "gone" + u.Id);
+
+		Session game = GameHost.Start(Application.persistentDataPath);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(": unknown user", EtceteraAndroid.LastAlert);
+		game.Run("type userfield " + next.Name);
+		game.Run("type passfield " + next.Password);
+		game.Run("press LoginHandlerScript.LogIn");
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.True(WearsRedSkin());
+	}
+
+	[Fact]
 	public void EmptyOrBlankLogInShowsTheInvalidSpriteForTwoSeconds()
 	{
 		Session game = GameHost.Start();
