@@ -95,6 +95,7 @@ public class MainScriptReference : MonoBehaviour
             if (this != _instance)
             {
                 Destroy(gameObject);
+                return;
             }
         }
 
