@@ -945,8 +945,11 @@ public class WebServiceManager : MonoBehaviour
 	// use supplement data
 	public void CallUseSupplementData (string name, int shots)
 	{
-		ShowProgressBar ();
-		StartCoroutine (UseSupplementData (name, shots));
+		if (!_ishitting) {
+			_ishitting = true;
+			ShowProgressBar ();
+			StartCoroutine (UseSupplementData (name, shots));
+		}
 	}
 	
 	private IEnumerator UseSupplementData (string name, int shots)
@@ -1584,7 +1587,7 @@ public class WebServiceManager : MonoBehaviour
 			DecodeUserInfoDetailInBackground (upload.text);
 		} 
 		upload.Dispose ();
-		yield return StartCoroutine (RepeatingUserInfoBG ());
+		StartCoroutine (RepeatingUserInfoBG ());
 	}
 	
 	private IEnumerator UserInfoDetailInBackground ()
@@ -2091,7 +2094,9 @@ public class WebServiceManager : MonoBehaviour
 		HideProgressBar ();
 		if (upload.error == null) {
 			DecodeAddUserZymInfo (upload.text);
-		} 
+		} else {
+			ShowPopup (string.Empty, "Please Check Your Network Connection !", "Dismiss");
+		}
 		upload.Dispose ();
 	}
 	
