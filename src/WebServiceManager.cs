@@ -2447,7 +2447,7 @@ public class WebServiceManager : MonoBehaviour
 		} 
 		upload.Dispose ();
 		yield return new WaitForSeconds (100);
-		yield return StartCoroutine (BGCheckHungerValues ());
+		StartCoroutine (BGCheckHungerValues ());
 	}
 	
 	
