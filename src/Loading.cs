@@ -49,6 +49,10 @@ public class Loading : MonoBehaviour {
                 }
             }
         }
+        else
+        {
+            WebServiceManager.instance.ShowPopup(string.Empty, "Please Check Your Network Connection!", "Dismiss");
+        }
     }
 
     IEnumerator LoadMainGamePlay()        

@@ -70,6 +70,15 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void StartWithNoNetworkSaysSoOnTheLoadingScreen()
+	{
+		GameHost.Start(offline: true);
+
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(": Please Check Your Network Connection!", EtceteraAndroid.LastAlert);
+	}
+
+	[Fact]
 	public void LogInDownloadsTheSkinOpensTheHomeScreenAndTheNextStartLogsInBySelf()
 	{
 		GameUser user = GameHost.NewUser("pa$$w0rd!", "F");

@@ -10,6 +10,7 @@ using Xunit;
 public static class GameHost
 {
 	static WebApplication server;
+	const string NoNetwork = "http://127.0.0.1:0";
 
 	public static WebApplication Server
 	{
@@ -26,10 +27,10 @@ public static class GameHost
 
 	public static GameStore Store => GameStore.Of(Server);
 
-	/// <summary>A new run of the game on a new data folder (or the given one), started at level 0.</summary>
-	public static Session Start(string dataDir = null)
+	/// <summary>A new run of the game on a new data folder (or the given one), started at level 0, offline if asked.</summary>
+	public static Session Start(string dataDir = null, bool offline = false)
 	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServerApp.Address(Server));
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", offline ? NoNetwork : GameServerApp.Address(Server));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir ?? Directory.CreateTempSubdirectory("game").FullName);
 		Debug.Quiet = true;
 		EtceteraAndroid.Alerts.Clear();
@@ -42,7 +43,7 @@ public static class GameHost
 	/// <summary>Runs the command with every request of the game failing, as with no network.</summary>
 	public static string Offline(Session game, string command)
 	{
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:0");
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", NoNetwork);
 		try { return game.Run(command); }
 		finally { Environment.SetEnvironmentVariable("GAME_SERVER_URL", GameServerApp.Address(Server)); }
 	}
