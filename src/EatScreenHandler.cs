@@ -758,10 +758,9 @@ public class EatScreenHandler : MonoBehaviour {
     public void PrepareUpgradePopUpBgMealUi()
     {
         GameManager.instance.ActivatePopUp(UpgradePopUpBgMeal);
-        // Only the first two characters are kept, so "12.5" shows as "12%". A value shorter than
-        // two characters throws ArgumentOutOfRangeException.
-        BgMealEngryLbl.text = GameManager.instance.checkMealSnack.snack_energy.Substring(0,2) + "%";
-        BgMealHungerLbl.text = GameManager.instance.checkMealSnack.snack_hunger.Substring(0,2) + "%";
+        // Only the whole part is kept, so "12.5" shows as "12%" and "5.5" as "5%".
+        BgMealEngryLbl.text = GameManager.instance.checkMealSnack.snack_energy.Split('.')[0] + "%";
+        BgMealHungerLbl.text = GameManager.instance.checkMealSnack.snack_hunger.Split('.')[0] + "%";
         BgMealCostLbl.text = GameManager.instance.checkMealSnack.unlock_cost;
         BgMealLevelLbl.text = GameManager.instance.checkMealSnack.level;
     }
@@ -769,8 +768,8 @@ public class EatScreenHandler : MonoBehaviour {
     public void PrepareUpgradePopUpBgSnackUi()
     {
         GameManager.instance.ActivatePopUp(UpgradePopUpBgSnack);
-        BgSnackEngryLbl.text = GameManager.instance.checkMealSnack.snack_energy.Substring(0, 2) + "%";
-        BgSnackHungerLbl.text = GameManager.instance.checkMealSnack.snack_hunger.Substring(0, 2) + "%";
+        BgSnackEngryLbl.text = GameManager.instance.checkMealSnack.snack_energy.Split('.')[0] + "%";
+        BgSnackHungerLbl.text = GameManager.instance.checkMealSnack.snack_hunger.Split('.')[0] + "%";
         BgSnackCostLbl.text = GameManager.instance.checkMealSnack.unlock_cost;
         BgSnackLevelLbl.text = GameManager.instance.checkMealSnack.level;
     }

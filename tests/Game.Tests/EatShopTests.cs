@@ -96,6 +96,12 @@ public class EatShopTests
 		game.Run("press EatScreenHandler.ConfirmCloseBtn");
 		Assert.False(Shown(Eat.UpgradeBG));
 		Assert.Contains("[label] FoodNameLabel: Green leaf Salad with Chicken", game.Run("press EatScreenHandler.HitM1Btn"));
+
+		// An offer of single-digit or decimal values shows their whole part.
+		GameManager.instance.checkMealSnack = new GameManager.CheckMealSnack("5", "7.5", "3", "300");
+		Eat.PrepareUpgradePopUpBgMealUi();
+		Eat.PrepareUpgradePopUpBgSnackUi();
+		Assert.Equal("7% 5% 7% 5%", string.Join(" ", Eat.BgMealEngryLbl.text, Eat.BgMealHungerLbl.text, Eat.BgSnackEngryLbl.text, Eat.BgSnackHungerLbl.text));
 	}
 
 	[Fact]
