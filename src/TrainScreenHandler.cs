@@ -530,7 +530,7 @@ public class TrainScreenHandler : MonoBehaviour {
     
     /// <summary>
     /// Builds the repetition choices 1..N, where N is the user's repetition value. If N is 0 or
-    /// less, the grid stays empty, and the centered-object read below then has nothing to find.
+    /// less, the grid stays empty and repCount is 0.
     /// </summary>
     public void ShowNonWeightedScroll()
     {
@@ -556,12 +556,13 @@ public class TrainScreenHandler : MonoBehaviour {
         gridRep.GetComponent<UIGrid>().repositionNow = true;
 
         // Reads the centered child right away to seed repCount, so Train works even if the user
-        // never drags. Drags then update the value.
-        repCount = (int.Parse(gridRep.GetComponent<UICenterOnChild>().centeredObject.name.ToString()));
+        // never drags. Drags then update the value; with no centered child it is 0.
+        GameObject centeredRep = gridRep.GetComponent<UICenterOnChild>().centeredObject;
+        repCount = centeredRep != null ? int.Parse(centeredRep.name) : 0;
         NW_repScroll.ResetPosition();
 
-        // This handler is added on every call and never removed, so it runs as many times as the
-        // scroll has been shown.
+        // Removed first, so the handler is subscribed once however often the scroll is shown.
+        NW_repScroll.onDragFinished -= RegisterDragNW;
         NW_repScroll.onDragFinished += RegisterDragNW;
     }
 
@@ -594,10 +595,12 @@ public class TrainScreenHandler : MonoBehaviour {
         gridWeight.AddComponent<UICenterOnChild>();
         gridWeight.GetComponent<UIGrid>().repositionNow = true;
         // The weight is read back by parsing the item name, so it round-trips through ToString and
-        // float.Parse under the same culture.
-        weightCount = float.Parse(gridWeight.GetComponent<UICenterOnChild>().centeredObject.name.ToString());
+        // float.Parse under the same culture. With no weight item it is 0.
+        GameObject centeredWeight = gridWeight.GetComponent<UICenterOnChild>().centeredObject;
+        weightCount = centeredWeight != null ? float.Parse(centeredWeight.name) : 0;
         W_weightScroll.ResetPosition();
 
+        W_weightScroll.onDragFinished -= RegisterDragW;
         W_weightScroll.onDragFinished += RegisterDragW;
     }
 
@@ -627,9 +630,11 @@ public class TrainScreenHandler : MonoBehaviour {
         gridWeightRep.AddComponent<UICenterOnChild>();
         gridWeightRep.GetComponent<UIGrid>().repositionNow = true;
 
-        repCount = (int.Parse(gridWeightRep.GetComponent<UICenterOnChild>().centeredObject.name.ToString()));
+        GameObject centeredWeightRep = gridWeightRep.GetComponent<UICenterOnChild>().centeredObject;
+        repCount = centeredWeightRep != null ? int.Parse(centeredWeightRep.name) : 0;
         W_repScroll.ResetPosition();
 
+        W_repScroll.onDragFinished -= RegisterDragR;
         W_repScroll.onDragFinished += RegisterDragR;
     }
 

@@ -88,6 +88,19 @@ public class TrainTests
 	}
 
 	[Fact]
+	public void NoRepsOrAWeightUnderTheFirstStepBuildEmptyScrollsWithCountsOfZero()
+	{
+		OnTrain(GameHost.NewUser());
+		// A potential of no reps and 4 kg, under the dumbbell curl's first weight of 5.
+		GameManager.instance.checkUserPotential = new GameManager.CheckUserPotential("1", "15", "0", "4");
+		GameManager.instance.AnimName = "dumbbellcurl";
+		Train.ScrollWeightsToBeDisplayed();
+		Assert.Equal(0f, Train.weightCount);
+		Train.ShowNonWeightedScroll();
+		Assert.Equal(0, Train.repCount);
+	}
+
+	[Fact]
 	public void ACardioSetRunsAtTheCentredSpeedAndTheNextMuscleStillListsItsExercises()
 	{
 		GameUser user = GameHost.NewUser();
