@@ -140,8 +140,8 @@ public class HomeScreenHandler : MonoBehaviour
 	/// </summary>
 	public void PlayRandomHomeScreenIdleAnimation()
 	{
-		// Each call adds another repeating schedule without cancelling the old one, so
-		// CancelAnimationInvoke should run before this is called again.
+		// The old schedule is cancelled first, so repeated calls do not stack.
+		CancelAnimationInvoke();
 		InvokeRepeating("PlayAnimation", 2.5f, 7f);
 	}
 

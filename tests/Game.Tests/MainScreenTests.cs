@@ -112,6 +112,21 @@ public class MainScreenTests
 		Assert.InRange(starts.ElementAt(1) - starts.ElementAt(0), 6.95, 7.05);
 		Assert.False(CharacterManager.instance.Bed.activeSelf);
 
+		// Closing a popup restarts the schedule rather than adding one: one clip (which hides the bed) in the next 7 s.
+		for (int i = 0; i < 3; i++) {
+			game.Run("press HomeScreenHandler.ShowPopUp myAccPopUp");
+			game.Run("press HomeScreenHandler.HidePopUp myAccPopUp");
+			game.Run("wait 1");
+		}
+		int played = 0;
+		for (float end = Time.time + 7; Time.time < end;) {
+			CharacterManager.instance.Bed.SetActive(true);
+			game.Run("wait 0.1");
+			if (!CharacterManager.instance.Bed.activeSelf) played++;
+		}
+		Assert.Equal(1, played);
+		CharacterManager.instance.Bed.SetActive(false);
+
 		game.Run("press BottomBarController.SleepScreen");
 		game.Run("press SleepScreenController.SleepPressed");
 		game.Run("press BottomBarController.HomeScreen");
