@@ -116,7 +116,7 @@ public class ReadWrite : MonoBehaviour
 		Color32[] dest = new Color32[colors1copy.Length];
 		for (int i = colors1copy.Length - 1; i >= 0; i--)
 		{
-			dest[i] = Color32.Lerp(colors1copy[i], (Color32)(colors2copy[i] * accessoryColor), colors2copy[i].a);
+			dest[i] = Color32.Lerp(colors1copy[i], (Color32)(colors2copy[i] * accessoryColor), colors2copy[i].a / 255f);
 		}
 		bmttex1copy.SetPixels32(dest);
 		bmttex1copy.Apply();

@@ -289,11 +289,15 @@ public class TrainTests
 		// The placeholder art is blank: paint the vest opaque red on the bottom row.
 		Color32[] vest = tool.overlappingTexture.GetPixels32();
 		for (int i = 0; i < tool.overlappingTexture.width; i++) vest[i] = new Color32(255, 0, 0, 255);
+		// and half-transparent red at the start of the second row, which blends half way.
+		vest[tool.overlappingTexture.width] = new Color32(255, 0, 0, 128);
 		tool.overlappingTexture.SetPixels32(vest);
+		Color32 under = tool.baseTexture.GetPixels32()[tool.baseTexture.width];
 		game.Run("gui Combine");
 		Texture2D written = new Texture2D(2, 2);
 		written.LoadImage(File.ReadAllBytes(skin));
 		Assert.Equal(new Color32(255, 0, 0, 255), written.GetPixels32()[0]);
+		Assert.InRange(written.GetPixels32()[written.width].r, under.r + (255 - under.r) / 2 - 2, under.r + (255 - under.r) / 2 + 2);
 		Assert.Equal(tool.baseTexture.GetPixels32()[written.width * 10], written.GetPixels32()[written.width * 10]);
 
 		game.Run("gui Apply");
