@@ -127,8 +127,9 @@ public class ReadWrite : MonoBehaviour
 	{
 		// File Path
 		string path = Path.Combine(Application.persistentDataPath, "CharacterSkin.png");
-		// Encodes the texture into PNG bytes
+		// Encodes the texture into PNG bytes; the texture is not needed after that
 		byte[] bytes = copyTex.EncodeToPNG();
+		Destroy(copyTex);
 
 		if (File.Exists(path))
 		{
@@ -148,7 +149,11 @@ public class ReadWrite : MonoBehaviour
 		string url = "file://" + Path.Combine(Application.persistentDataPath, "CharacterSkin.png");
 		WWW www = new WWW(url);
 		yield return www;
-		charRenderer.sharedMaterial.mainTexture = www.texture;
+		// One texture serves both; the last loaded one (never the backup) and the download are released.
+		if (baseTexture != superBackup)
+			Destroy(baseTexture);
 		baseTexture = www.texture;
+		charRenderer.sharedMaterial.mainTexture = baseTexture;
+		www.Dispose();
 	}
 }
