@@ -17,10 +17,7 @@ public class SelectFaceScreenScript : MonoBehaviour
 
 	void Start ()
 	{
-		if (activeScroll.onDragFinished != null)
-		{
-			activeScroll.onDragFinished += UpdateCounter;
-		}
+		activeScroll.onDragFinished += UpdateCounter;
 
 		if (centerChild.centeredObject.name == Light.name)
 		{
@@ -34,6 +31,15 @@ public class SelectFaceScreenScript : MonoBehaviour
 		{
 			index = 3;
 			print ("Center Child : " + centerChild.centeredObject.name + " Selected obj : " + Dark.name);
+		}
+	}
+
+	void OnEnable ()
+	{
+		// Start runs once, so a screen shown again subscribes here, as OnDisable unsubscribes.
+		if (activeScroll != null)
+		{
+			activeScroll.onDragFinished += UpdateCounter;
 		}
 	}
 
