@@ -50,7 +50,8 @@ public partial class PushNotificationHandler : MonoBehaviour {
 		if(time < System.DateTime.Now)
 			return;
 		
-		long timestampToSet = (time.Ticks - 621355968000000000) / 10000;
+		// scheduleNotification takes the seconds from now; time is local, as is Now
+		long timestampToSet = (long)(time - System.DateTime.Now).TotalSeconds;
 		
         EtceteraAndroid.scheduleNotification(timestampToSet, "TAMAS", text, "Earth people are small and weak like dirty fumus. These men don’t even   have birds                in their eyes I was brought up in the desert on the planet Tatooine believing I was meaninglessm but that was only a dream now I realize I was standing on the threshold of-A new destiny: I am one with the force I am one with all that is                    You felt it, didn’t you?Yeah, couldn’t take it anymore.Just plain obnoxious. Chewie…we’re home.","");
 		
