@@ -1029,7 +1029,6 @@ public class AnimationHandler : MonoBehaviour {
 		mainCharacter.GetComponent<Animation> ().Play ();
 		MainScriptReference.instance.front.ForEach (x => {x.gameObject.SetActive (false);});
 		
-		// The fist blend shape is not cleared here, unlike in the other two coroutines.
 		GameManager.instance.Deactivate (DBellL,
 		                                 DBellR,
 		                                 Plate,
@@ -1042,6 +1041,7 @@ public class AnimationHandler : MonoBehaviour {
 		// The state goes back to selection before the character reset and the popup.
 		GameManager.instance.trainState = GameManager.TrainState.selection;
 
+		skinMesh.SetBlendShapeWeight (CharBlendIdentifier.instance.Fist, 0);
 
 		ResetCharacterAfterAnimation ();
 
