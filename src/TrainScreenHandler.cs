@@ -155,12 +155,12 @@ public class TrainScreenHandler : MonoBehaviour {
    }
 
     /// <summary>
-    /// Adds CardioDrag again on every call. Repeated calls stack handlers on onDragFinished, and
-    /// each one runs per drag.
+    /// Subscribes CardioDrag once, however often the cardio scroll is opened.
     /// </summary>
     public void CallCardioDrag()
     {
         WebServiceManager.instance.CallGetCardioExe();
+        cardioScroll.onDragFinished -= CardioDrag;
         cardioScroll.onDragFinished += CardioDrag;
         
     }
