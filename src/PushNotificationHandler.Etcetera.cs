@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-// all local notification code lives here
+// the Prime31 Etcetera local notifications: clearing them at start and scheduling one
 public partial class PushNotificationHandler : MonoBehaviour {
 
 	#region internal members
