@@ -79,7 +79,7 @@ public class BaseManager : MonoBehaviour
 			Destroy(gameObject);
 		}
 		// Handy handling.
-		Screen.sleepTimeout = (int) SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		// Get Sound.
 		if (PlayerPrefs.GetInt("Sound", 1) == 0)

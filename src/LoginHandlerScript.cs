@@ -18,7 +18,7 @@ public class LoginHandlerScript : MonoBehaviour
 
 	void Start ()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		if (Application.loadedLevel == 1)
 		{
 			LoginScriptReference.instance.fader.PlayForward ();
