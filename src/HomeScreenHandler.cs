@@ -82,7 +82,6 @@ public class HomeScreenHandler : MonoBehaviour
 	{
 		// Both branches scroll their list back to the top and reset the bar size before the popup
 		// opens, so it never reopens part way down.
-		var go2 = go;
 		if (go == myAccPopUp)
 		{
 			WebServiceManager.instance.MyAccountButtonPressed();
@@ -105,7 +104,7 @@ public class HomeScreenHandler : MonoBehaviour
 			}
 			WebServiceManager.instance.AchievementBtnPressed();
 		}
-		GameManager.instance.ActivatePopUp(new GameObject[] { go2 });
+		GameManager.instance.ActivatePopUp(new GameObject[] { go });
 		blocker.SetActive(true);
 		// The anchor is hidden while a popup is open and shown again in HidePopUp, so the two
 		// calls must stay paired.
@@ -118,8 +117,7 @@ public class HomeScreenHandler : MonoBehaviour
 	/// <param name="go">Passed GameObject of respective popup</param>
 	public void HidePopUp(GameObject go)
 	{
-		var go2 = go;
-		GameManager.instance.DeactivatePopUp(new GameObject[] { go2 });
+		GameManager.instance.DeactivatePopUp(new GameObject[] { go });
 		blocker.SetActive(false);
 		MainScriptReference.instance.Anchor.SetActive(true);
 
@@ -154,20 +152,20 @@ public class HomeScreenHandler : MonoBehaviour
 		//Instantly turning off the bed object for animation
 		CharacterManager.instance.Bed.SetActive(false);
 
-		//Picking a random string from the string
-		var multipleChoiceQuestion = "IdleLookAROUND|IdleLOOP|IdlePOSE|IdleSCRATCH";
+		//The idle clips to pick from
+		var idleClips = "IdleLookAROUND|IdleLOOP|IdlePOSE|IdleSCRATCH";
 
 		//Make an array from the string.
-		var SplitedAnswer = multipleChoiceQuestion.Split('|');
+		var idleClipNames = idleClips.Split('|');
 
 		//Create an object of the system.Random
 		System.Random r = new System.Random();
 
-		//Take a random answer
-		var answer = SplitedAnswer[r.Next(SplitedAnswer.Length)];
+		//Take a random clip
+		var idleClip = idleClipNames[r.Next(idleClipNames.Length)];
 
 		//Play the idling animation.
-		CharacterManager.instance.character.GetComponent<Animation>().Play(answer);
+		CharacterManager.instance.character.GetComponent<Animation>().Play(idleClip);
 	}
 
 	/// <summary>
@@ -177,8 +175,6 @@ public class HomeScreenHandler : MonoBehaviour
 	{
 		// Turns on the equipment root but hides each child, so only the bed shows with the
 		// character.
-		var newAnimation = "RestSTART";
-
 		CharacterManager.instance.gymEquipment.SetActive(true);
 		int childCount = CharacterManager.instance.gymEquipment.transform.childCount;
 		for (int i = 0; i < childCount; i++)
@@ -190,7 +186,7 @@ public class HomeScreenHandler : MonoBehaviour
 		CharacterManager.instance.Bed.SetActive(true);		
 		// Starts RestSTART 4 seconds in, skipping the opening of the clip.
 		CharacterManager.instance.character.GetComponent<Animation>()["RestSTART"].time = 4f;
-		CharacterManager.instance.character.GetComponent<Animation>().Play(newAnimation);
+		CharacterManager.instance.character.GetComponent<Animation>().Play("RestSTART");
 	}
 
 	/// <summary>
