@@ -18,14 +18,14 @@ public class Loading : MonoBehaviour {
         Debug.Log("Holla");
         PlayerPrefs.SetString("user_id", "28");
     }
-    bool yes = true;
+    bool startLoading = true;
 	void FixedUpdate () {
-        if (yes)        
+        if (startLoading)        
         {
             GameManager.CheckInternetConnection();
             StartCoroutine("DisplayLoadingProgess");
             
-            yes = false;
+            startLoading = false;
         }
         progessbar.value = loadProgress;
 	}
@@ -89,15 +89,15 @@ public class Loading : MonoBehaviour {
     {
         try
         {
-            System.Collections.IDictionary jsonData1 = (System.Collections.IDictionary)MiniJSON.JsonDecode(upload);
-            if (jsonData1["error_code"].ToString() == "1")
+            System.Collections.IDictionary jsonData = (System.Collections.IDictionary)MiniJSON.JsonDecode(upload);
+            if (jsonData["error_code"].ToString() == "1")
             {
-                WebServiceManager.instance.ShowPopup(jsonData1["error_msg"].ToString());
+                WebServiceManager.instance.ShowPopup(jsonData["error_msg"].ToString());
                 Application.LoadLevel(1);
             }
             else
             {
-                System.Collections.IDictionary UserInfoDetail = (System.Collections.IDictionary)jsonData1["data"];
+                System.Collections.IDictionary UserInfoDetail = (System.Collections.IDictionary)jsonData["data"];
                 UserInfoDetailC.user_name = UserInfoDetail["user_name"].ToString();
                 UserInfoDetailC.user_skin = UserInfoDetail["user_skin"].ToString();
                 UserInfoDetailC.user_gender = UserInfoDetail["user_gender"].ToString();

@@ -208,10 +208,9 @@ public class LoginHandlerScript : MonoBehaviour
 		yield return www;
 		// Wait for download to complete
 
-		byte[] _bytes = www.bytes;
 		if (www.error == null)
 		{
-			yield return StartCoroutine (SaveJPG (_bytes));
+			yield return StartCoroutine (SaveJPG (www.bytes));
 		} else
 		{
 			LoginScriptReference.instance.ShowPopup (string.Empty, "Please Check Your Network Connection!", "Dismiss");
