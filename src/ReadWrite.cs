@@ -24,8 +24,8 @@ public class ReadWrite : MonoBehaviour
 	{
 		baseTexture = superBackup;
 		// Seeds persistent storage from the StreamingAssets copy, so that file must exist there.
-		string fileName1 = Path.Combine(Application.streamingAssetsPath, "CharacterSkin.png");
-		byte[] bytes = File.ReadAllBytes(fileName1);
+		string fileName = Path.Combine(Application.streamingAssetsPath, "CharacterSkin.png");
+		byte[] bytes = File.ReadAllBytes(fileName);
 		StartCoroutine(SavePNG(bytes));
 	}
 
@@ -110,17 +110,17 @@ public class ReadWrite : MonoBehaviour
 	{
 		int width = aBaseTexture.width;
 		int height = aBaseTexture.height;
-		Texture2D bmttex1copy = new Texture2D(width, height, TextureFormat.ARGB32, false);
-		Color32[] colors1copy = aBaseTexture.GetPixels32();
-		Color32[] colors2copy = aToCopyTexture.GetPixels32();
-		Color32[] dest = new Color32[colors1copy.Length];
-		for (int i = colors1copy.Length - 1; i >= 0; i--)
+		Texture2D combinedTexture = new Texture2D(width, height, TextureFormat.ARGB32, false);
+		Color32[] baseColors = aBaseTexture.GetPixels32();
+		Color32[] overlayColors = aToCopyTexture.GetPixels32();
+		Color32[] dest = new Color32[baseColors.Length];
+		for (int i = baseColors.Length - 1; i >= 0; i--)
 		{
-			dest[i] = Color32.Lerp(colors1copy[i], (Color32)(colors2copy[i] * accessoryColor), colors2copy[i].a / 255f);
+			dest[i] = Color32.Lerp(baseColors[i], (Color32)(overlayColors[i] * accessoryColor), overlayColors[i].a / 255f);
 		}
-		bmttex1copy.SetPixels32(dest);
-		bmttex1copy.Apply();
-		StartCoroutine(SavePNG(bmttex1copy));
+		combinedTexture.SetPixels32(dest);
+		combinedTexture.Apply();
+		StartCoroutine(SavePNG(combinedTexture));
 	}
 
 	IEnumerator SavePNG(Texture2D copyTex)

@@ -15,7 +15,7 @@ public class RepBtnScript : MonoBehaviour
 	private void OnClick()
 	{
 		// The first child's label holds the count: a whole number of reps, or a weight such as 7.5.
-		number = gameObject.transform.GetChild(0).gameObject.GetComponent<UILabel>().text.ToString();
+		number = gameObject.transform.GetChild(0).gameObject.GetComponent<UILabel>().text;
 		// Which count is set depends only on the grandparent's name matching exactly.
 		if (gameObject.transform.parent.transform.parent.name == "Weight Scroll View")
 		{
