@@ -217,17 +217,14 @@ public class GameManager : MonoBehaviour {
 
 
 
-        /// <summary>
-        /// The footCategory argument is stored as foodCategory.
-        /// </summary>
-        public UseMealSnack(string level, string food_type, string meal_snack, string cost, string user_id, string footCategory, string hungerValue, string energyValue)
+        public UseMealSnack(string level, string food_type, string meal_snack, string cost, string user_id, string foodCategory, string hungerValue, string energyValue)
         {
             this._level = level;
             this._food_type = food_type;
             this._meal_snack = meal_snack;
             this._cost = cost;
             this._user_id = user_id;
-            this._foodCategory = footCategory;
+            this._foodCategory = foodCategory;
             this._hungerValue = hungerValue;
             this._energyValue = energyValue;
         }
@@ -1709,12 +1706,12 @@ public class GameManager : MonoBehaviour {
 						//We are limiting the array to 80 so we don't have
 						//to parse the entire html document feel free to 
 						//adjust (probably stay under 300)
-						char[] cs = new char[80];
+						char[] buffer = new char[80];
 						// A single Read may fill fewer than 80 characters. Unfilled slots stay
 						// '\0' and are still appended, so a successful result always has 80
 						// characters.
-						reader.Read(cs, 0, cs.Length);
-						foreach(char ch in cs)
+						reader.Read(buffer, 0, buffer.Length);
+						foreach(char ch in buffer)
 						{
 							html +=ch;
 						}
