@@ -78,36 +78,36 @@ public partial class PushNotificationHandler : MonoBehaviour
 			notificationAt30.useVibration = true;
 			// Uses the absolute gap from now in whole minutes, so a fire time already passed by 10
 			// minutes still schedules one 10 minutes ahead.
-			int temp = DateTime.UtcNow > fireDateTime30Percent ? (int)(DateTime.UtcNow - fireDateTime30Percent).TotalMinutes : (int)(fireDateTime30Percent - DateTime.UtcNow).TotalMinutes;
+			int minutesTo30 = DateTime.UtcNow > fireDateTime30Percent ? (int)(DateTime.UtcNow - fireDateTime30Percent).TotalMinutes : (int)(fireDateTime30Percent - DateTime.UtcNow).TotalMinutes;
 			notificationAt30.delayTypeTime = EnumTimeType.minutes;
-			notificationAt30.delay = temp;
+			notificationAt30.delay = minutesTo30;
 			notificationAt30.send();
 
 			notificationAt24Hr.title = "You need to eat!";
 			notificationAt24Hr.message = "Eat Something! Feed the Temple!";
 			notificationAt24Hr.useSound = true;
 			notificationAt24Hr.useVibration = true;
-			int temp2 = DateTime.UtcNow > fireDateTime24Hr ? (int)(DateTime.UtcNow - fireDateTime24Hr).TotalMinutes : (int)(fireDateTime24Hr - DateTime.UtcNow).TotalMinutes;
+			int minutesTo24Hr = DateTime.UtcNow > fireDateTime24Hr ? (int)(DateTime.UtcNow - fireDateTime24Hr).TotalMinutes : (int)(fireDateTime24Hr - DateTime.UtcNow).TotalMinutes;
 			notificationAt24Hr.delayTypeTime = EnumTimeType.minutes;
-			notificationAt24Hr.delay = temp2;
+			notificationAt24Hr.delay = minutesTo24Hr;
 			notificationAt24Hr.send();
 
 			notificationAt48Hr.title = "You need to eat!";
 			notificationAt48Hr.message = "Eat Something! Feed the Temple!";
 			notificationAt48Hr.useSound = true;
 			notificationAt48Hr.useVibration = true;
-			int temp3 = DateTime.UtcNow > fireDateTime48Hr ? (int)(DateTime.UtcNow - fireDateTime48Hr).TotalMinutes : (int)(fireDateTime48Hr - DateTime.UtcNow).TotalMinutes;
+			int minutesTo48Hr = DateTime.UtcNow > fireDateTime48Hr ? (int)(DateTime.UtcNow - fireDateTime48Hr).TotalMinutes : (int)(fireDateTime48Hr - DateTime.UtcNow).TotalMinutes;
 			notificationAt48Hr.delayTypeTime = EnumTimeType.minutes;
-			notificationAt48Hr.delay = temp3;
+			notificationAt48Hr.delay = minutesTo48Hr;
 			notificationAt48Hr.send();
 
 			notificationAt72Hr.title = "You need to eat!";
 			notificationAt72Hr.message = "Eat Something! Feed the Temple!";
 			notificationAt72Hr.useSound = true;
 			notificationAt72Hr.useVibration = true;
-			int temp4 = DateTime.UtcNow > fireDateTime72Hr ? (int)(DateTime.UtcNow - fireDateTime72Hr).TotalMinutes : (int)(fireDateTime72Hr - DateTime.UtcNow).TotalMinutes;
+			int minutesTo72Hr = DateTime.UtcNow > fireDateTime72Hr ? (int)(DateTime.UtcNow - fireDateTime72Hr).TotalMinutes : (int)(fireDateTime72Hr - DateTime.UtcNow).TotalMinutes;
 			notificationAt72Hr.delayTypeTime = EnumTimeType.minutes;
-			notificationAt72Hr.delay = temp4;
+			notificationAt72Hr.delay = minutesTo72Hr;
 			notificationAt72Hr.send();
 		}
 		catch (Exception) {
