@@ -83,13 +83,13 @@ public class TrainScreenHandler : MonoBehaviour {
 		MainScriptReference.instance.Anchor.SetActive(true);
     }
     
-    public void ButtonDisabler(Buttons bdybtn)
+    public void ButtonDisabler(Buttons muscle)
     {
         // Find runs twice with the same predicate. The first call only checks that a button with
         // this enum's name exists. With none found, no button is touched.
-        if (MainScriptReference.instance.BodyButtons.Find(item => item.name == (bdybtn.ToString())))
+        if (MainScriptReference.instance.BodyButtons.Find(item => item.name == (muscle.ToString())))
         {
-            button = (MainScriptReference.instance.BodyButtons.Find(item => item.name == (bdybtn.ToString()))).GetComponent<UIButton>();
+            button = (MainScriptReference.instance.BodyButtons.Find(item => item.name == (muscle.ToString()))).GetComponent<UIButton>();
             button.enabled = false;
             button.state = UIButtonColor.State.Disabled;
             // Every other body button is turned off too but shown as Normal, so only the chosen
@@ -246,11 +246,11 @@ public class TrainScreenHandler : MonoBehaviour {
     /// </summary>
     public void ScrollWeightsToBeDisplayed()
     {
-        float zIncrement, weightLimit;
-        float? arbitLimit = null;
-        float currentWeight;
+        float nextWeight, weightLimit;
+        float? halfStepLimit = null;
+        float userWeight;
         int count;
-        Queue<float> qFloat = new Queue<float>();
+        Queue<float> weights = new Queue<float>();
 
         switch (GameManager.instance.AnimName)
         {
@@ -259,22 +259,22 @@ public class TrainScreenHandler : MonoBehaviour {
             case "barbelllunges":
             case "dumbbellpress":
                 {
-                    zIncrement = 5; weightLimit = 120; arbitLimit = 75;
+                    nextWeight = 5; weightLimit = 120; halfStepLimit = 75;
                     // maxWeight is set to the fixed per-exercise limit before the user's own
                     // weight lowers the local cap, so the animation handler sees the uncapped
                     // value.
                     MainScriptReference.instance.animHandler.maxWeight = weightLimit;
                     // float.Parse follows the current culture and throws if the server string is
                     // not a number, for example if it is empty.
-                    float increment = zIncrement; currentWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
+                    float increment = nextWeight; userWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
 
-                    if (currentWeight < weightLimit)
-                    { weightLimit = currentWeight; }
+                    if (userWeight < weightLimit)
+                    { weightLimit = userWeight; }
 
-                    // Above arbitLimit the step is halved. Example for dumbbellfly with a user
+                    // Above halfStepLimit the step is halved. Example for dumbbellfly with a user
                     // weight of 100: 5..75 in steps of 5 (15 items), then 77.5..100 in steps of
                     // 2.5 (9 items).
-                    if (arbitLimit != null && weightLimit <= arbitLimit)
+                    if (halfStepLimit != null && weightLimit <= halfStepLimit)
                     {
                         // Integer truncation drops a partial step. A limit of 37 with step 5 gives
                         // 7 items, from 5 to 35.
@@ -282,34 +282,34 @@ public class TrainScreenHandler : MonoBehaviour {
 
                         for (int i = 0; i < count; i++)
                         {
-                            qFloat.Enqueue(zIncrement);
-                            zIncrement = zIncrement + increment;
+                            weights.Enqueue(nextWeight);
+                            nextWeight = nextWeight + increment;
                         }
 
-                        ShowWeightedScrollW(qFloat);
+                        ShowWeightedScrollW(weights);
                     }
                     else
                     {
-                        count = (int)(arbitLimit / increment);
+                        count = (int)(halfStepLimit / increment);
                         for (int i = 0; i < count; i++)
                         {
-                            qFloat.Enqueue(zIncrement);
-                            zIncrement = zIncrement + increment;
+                            weights.Enqueue(nextWeight);
+                            nextWeight = nextWeight + increment;
                         }
-                        // Steps back to the last value already enqueued, which is arbitLimit
+                        // Steps back to the last value already enqueued, which is halfStepLimit
                         // itself, so the finer steps start right after it and it is not repeated.
-                        zIncrement = zIncrement - increment;
+                        nextWeight = nextWeight - increment;
                         increment = increment / 2;
-                        // arbitLimit is a float?, so this arithmetic is lifted. The cast to int
-                        // unwraps it, and arbitLimit is always non-null in this case.
-                        int count2 = (int)(((weightLimit - arbitLimit) / increment));
-                        for (int i = 0; i < count2; i++)
+                        // halfStepLimit is a float?, so this arithmetic is lifted. The cast to int
+                        // unwraps it, and halfStepLimit is always non-null in this case.
+                        int halfStepCount = (int)(((weightLimit - halfStepLimit) / increment));
+                        for (int i = 0; i < halfStepCount; i++)
                         {
-                            zIncrement = zIncrement + increment;
-                            qFloat.Enqueue(zIncrement);
+                            nextWeight = nextWeight + increment;
+                            weights.Enqueue(nextWeight);
                         }
 
-                        ShowWeightedScrollW(qFloat);
+                        ShowWeightedScrollW(weights);
                     }
                 }
 
@@ -320,48 +320,48 @@ public class TrainScreenHandler : MonoBehaviour {
             case "legpress":
                 {
                     // The list starts at 10 but moves in steps of 5. Example with a user weight of
-                    // 250: icount = 250/5 - 1 = 49 items, 10..250, so the last value equals the
+                    // 250: stepCount = 250/5 - 1 = 49 items, 10..250, so the last value equals the
                     // limit.
-                    zIncrement = 10; weightLimit = 250;
+                    nextWeight = 10; weightLimit = 250;
                     MainScriptReference.instance.animHandler.maxWeight = weightLimit;
-                    float increment = zIncrement / 2; currentWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
+                    float increment = nextWeight / 2; userWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
 
-                    if (currentWeight < weightLimit)
-                    { weightLimit = currentWeight; }
+                    if (userWeight < weightLimit)
+                    { weightLimit = userWeight; }
 
-                    // The minus one makes up for starting at two steps (zIncrement = 2 ×
+                    // The minus one makes up for starting at two steps (nextWeight = 2 ×
                     // increment) rather than one, so the last value lands on weightLimit instead
                     // of one step past it.
-                    int icount = (int)(weightLimit / increment) - 1;
-                    for (int i = 0; i < icount; i++)
+                    int stepCount = (int)(weightLimit / increment) - 1;
+                    for (int i = 0; i < stepCount; i++)
                     {
-                        qFloat.Enqueue(zIncrement);
-                        zIncrement = zIncrement + increment;
+                        weights.Enqueue(nextWeight);
+                        nextWeight = nextWeight + increment;
                     }
-                    ShowWeightedScrollW(qFloat);
+                    ShowWeightedScrollW(weights);
                 }
 
                 break;
 
             case "dumbbellcurl":
                 {
-                    zIncrement = 5;
+                    nextWeight = 5;
                     weightLimit = 85;
                     MainScriptReference.instance.animHandler.maxWeight = weightLimit;
-                    currentWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
-                    if (currentWeight < weightLimit)
-                    { weightLimit = currentWeight; }
+                    userWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
+                    if (userWeight < weightLimit)
+                    { weightLimit = userWeight; }
                     // Same shape as the bench press case with step 2.5 from 5. With a user weight
                     // of 85: 33 items, 5..85.
-                    float increment = zIncrement / 2;
+                    float increment = nextWeight / 2;
 
-                    int icount = (int)(weightLimit / increment) - 1;
-                    for (int i = 0; i < icount; i++)
+                    int stepCount = (int)(weightLimit / increment) - 1;
+                    for (int i = 0; i < stepCount; i++)
                     {
-                        qFloat.Enqueue(zIncrement);
-                        zIncrement = zIncrement + increment;
+                        weights.Enqueue(nextWeight);
+                        nextWeight = nextWeight + increment;
                     }
-                    ShowWeightedScrollW(qFloat);
+                    ShowWeightedScrollW(weights);
                 }
 
                 break;
@@ -369,89 +369,89 @@ public class TrainScreenHandler : MonoBehaviour {
             case "barbellcurl":
             case "barbellbentoverrow":
                 {
-                    zIncrement = 10; weightLimit = 65; arbitLimit = 45;
+                    nextWeight = 10; weightLimit = 65; halfStepLimit = 45;
                     MainScriptReference.instance.animHandler.maxWeight = weightLimit;
-                    // Starts at 10 with step 5 up to arbitLimit 45 (icount = 45/5 - 1 = 8 items:
+                    // Starts at 10 with step 5 up to halfStepLimit 45 (stepCount = 45/5 - 1 = 8 items:
                     // 10..45). Past that, the step is 2.5 up to the capped limit: with 65, that
                     // gives 8 more items, 47.5..65.
-                    float increment = zIncrement / 2; currentWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
+                    float increment = nextWeight / 2; userWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
 
-                    if (currentWeight < weightLimit)
-                    { weightLimit = currentWeight; }
+                    if (userWeight < weightLimit)
+                    { weightLimit = userWeight; }
 
-                    if (arbitLimit != null && weightLimit <= arbitLimit)
+                    if (halfStepLimit != null && weightLimit <= halfStepLimit)
                     {
-                        int icount = (int)(weightLimit / increment) - 1;
-                        for (int i = 0; i < icount; i++)
+                        int stepCount = (int)(weightLimit / increment) - 1;
+                        for (int i = 0; i < stepCount; i++)
                         {
-                            qFloat.Enqueue(zIncrement);
-                            zIncrement = zIncrement + increment;
+                            weights.Enqueue(nextWeight);
+                            nextWeight = nextWeight + increment;
                         }
-                        ShowWeightedScrollW(qFloat);
+                        ShowWeightedScrollW(weights);
                     }
                     else
                     {
-                        int icount = (int)(arbitLimit / increment) - 1;
-                        for (int i = 0; i < icount; i++)
+                        int stepCount = (int)(halfStepLimit / increment) - 1;
+                        for (int i = 0; i < stepCount; i++)
                         {
-                            qFloat.Enqueue(zIncrement);
-                            zIncrement = zIncrement + increment;
+                            weights.Enqueue(nextWeight);
+                            nextWeight = nextWeight + increment;
                         }
                         // Steps back to 45, the last value enqueued, so the finer series continues
                         // from it without a repeat.
-                        zIncrement = zIncrement - increment;
+                        nextWeight = nextWeight - increment;
                         increment = increment / 2;
-                        int count2 = (int)(((weightLimit - arbitLimit) / increment));
-                        for (int i = 0; i < count2; i++)
+                        int halfStepCount = (int)(((weightLimit - halfStepLimit) / increment));
+                        for (int i = 0; i < halfStepCount; i++)
                         {
-                            zIncrement = zIncrement + increment;
-                            qFloat.Enqueue(zIncrement);
+                            nextWeight = nextWeight + increment;
+                            weights.Enqueue(nextWeight);
                         }
 
-                        ShowWeightedScrollW(qFloat);
+                        ShowWeightedScrollW(weights);
                     }
                 }
 
                 break;
 
             case "overheadextension":
-                zIncrement = 5; weightLimit = 60;
-                MainScriptReference.instance.animHandler.maxWeight = weightLimit; arbitLimit = 40;
+                nextWeight = 5; weightLimit = 60;
+                MainScriptReference.instance.animHandler.maxWeight = weightLimit; halfStepLimit = 40;
                 // Steps of 5 from 5 up to 40. Past that, steps of 2.5: with a user weight of 60,
                 // that is 8 items from 42.5 to 60.
-                float increment1 = zIncrement; currentWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
+                float increment1 = nextWeight; userWeight = float.Parse(GameManager.instance.checkUserPotential.weight);
 
-                if (currentWeight < weightLimit)
-                { weightLimit = currentWeight; }
+                if (userWeight < weightLimit)
+                { weightLimit = userWeight; }
 
-                if (arbitLimit != null && weightLimit <= arbitLimit)
+                if (halfStepLimit != null && weightLimit <= halfStepLimit)
                 {
-                    int count3 = (int)(weightLimit / increment1);
-                    for (int i = 0; i < count3; i++)
+                    int stepCount = (int)(weightLimit / increment1);
+                    for (int i = 0; i < stepCount; i++)
                     {
-                        qFloat.Enqueue(zIncrement);
-                        zIncrement = zIncrement + increment1;
+                        weights.Enqueue(nextWeight);
+                        nextWeight = nextWeight + increment1;
                     }
-                    ShowWeightedScrollW(qFloat);
+                    ShowWeightedScrollW(weights);
                 }
                 else
                 {
-                    int count3 = (int)(((arbitLimit) / increment1));
-                    for (int i = 0; i < count3; i++)
+                    int stepCount = (int)(((halfStepLimit) / increment1));
+                    for (int i = 0; i < stepCount; i++)
                     {
-                        qFloat.Enqueue(zIncrement);
-                        zIncrement = zIncrement + increment1;
+                        weights.Enqueue(nextWeight);
+                        nextWeight = nextWeight + increment1;
                     }
-                    zIncrement = zIncrement - increment1;
+                    nextWeight = nextWeight - increment1;
                     increment1 = increment1 / 2;
-                    int count2 = (int)(((weightLimit - arbitLimit.Value)) / increment1);
-                    for (int i = 0; i < count2; i++)
+                    int halfStepCount = (int)(((weightLimit - halfStepLimit.Value)) / increment1);
+                    for (int i = 0; i < halfStepCount; i++)
                     {
-                        zIncrement = zIncrement + increment1;
-                        qFloat.Enqueue(zIncrement);
+                        nextWeight = nextWeight + increment1;
+                        weights.Enqueue(nextWeight);
                     }
 
-                    ShowWeightedScrollW(qFloat);
+                    ShowWeightedScrollW(weights);
                 }
 
                 break;
@@ -464,34 +464,33 @@ public class TrainScreenHandler : MonoBehaviour {
     /// </summary>
     internal string ExerciseNameFormatter(int value)
     {
-        string temp = string.Empty;
-        int val = value;
-        switch (GameManager.instance.getExerciseNameEntityList[val - 1].exe_name)
+        string displayName = string.Empty;
+        switch (GameManager.instance.getExerciseNameEntityList[value - 1].exe_name)
         {
-            case "pushup": { temp = "Push Up"; break; }
-            case "diamondpushup": { temp = "Diamond Push Up"; break; }
-            case "dumbbellfly": { temp = "Dumbbell Fly"; break; }
-            case "dumbbellpress": { temp = "Dumbbell Press"; break; }
-            case "benchpress": { temp = "Bench Press"; break; }
-            case "hanginglegraise": { temp = "Hanging Leg Raise"; break; }
-            case "abcrunch": { temp = "Ab Crunch"; break; }
-            case "barbellcurl": { temp = "Barbell Curl"; break; }
-            case "freesquat": { temp = "Free Squat"; break; }
-            case "run": { temp = "Run"; break; }
-            case "legpress": { temp = "Leg Press"; break; }
-            case "pullup": { temp = "Pull Up"; break; }
-            case "overheadextension": { temp = "Overhead Extension"; break; }
-            case "barbellbentoverrow": { temp = "Bent-over Row"; break; }
-            case "calfraise": { temp = "Calf Raise"; break; }
-            case "deadlift": { temp = "Dead Lift"; break; }
-            case "jog": { temp = "Jog"; break; }
-            case "sprint": { temp = "Sprint"; break; }
-            case "barbelllunges": { temp = "Barbell Lunges"; break; }
-            case "dumbbellcurl": { temp = "Dumbbell Curl"; break; }
-            case "Cardio": { temp = "Cardio"; break; }
+            case "pushup": { displayName = "Push Up"; break; }
+            case "diamondpushup": { displayName = "Diamond Push Up"; break; }
+            case "dumbbellfly": { displayName = "Dumbbell Fly"; break; }
+            case "dumbbellpress": { displayName = "Dumbbell Press"; break; }
+            case "benchpress": { displayName = "Bench Press"; break; }
+            case "hanginglegraise": { displayName = "Hanging Leg Raise"; break; }
+            case "abcrunch": { displayName = "Ab Crunch"; break; }
+            case "barbellcurl": { displayName = "Barbell Curl"; break; }
+            case "freesquat": { displayName = "Free Squat"; break; }
+            case "run": { displayName = "Run"; break; }
+            case "legpress": { displayName = "Leg Press"; break; }
+            case "pullup": { displayName = "Pull Up"; break; }
+            case "overheadextension": { displayName = "Overhead Extension"; break; }
+            case "barbellbentoverrow": { displayName = "Bent-over Row"; break; }
+            case "calfraise": { displayName = "Calf Raise"; break; }
+            case "deadlift": { displayName = "Dead Lift"; break; }
+            case "jog": { displayName = "Jog"; break; }
+            case "sprint": { displayName = "Sprint"; break; }
+            case "barbelllunges": { displayName = "Barbell Lunges"; break; }
+            case "dumbbellcurl": { displayName = "Dumbbell Curl"; break; }
+            case "Cardio": { displayName = "Cardio"; break; }
         }
 
-        return temp;    
+        return displayName;    
     }    
 
     /// <summary>
@@ -568,7 +567,7 @@ public class TrainScreenHandler : MonoBehaviour {
 
     private void RegisterDragNW()
     {
-        repCount = (int.Parse(gridRep.GetComponent<UICenterOnChild>().centeredObject.name.ToString()));
+        repCount = (int.Parse(gridRep.GetComponent<UICenterOnChild>().centeredObject.name));
         
     }
     
@@ -606,7 +605,7 @@ public class TrainScreenHandler : MonoBehaviour {
 
     private void RegisterDragW()
     {
-        weightCount = float.Parse(gridWeight.GetComponent<UICenterOnChild>().centeredObject.name.ToString());
+        weightCount = float.Parse(gridWeight.GetComponent<UICenterOnChild>().centeredObject.name);
     }
     
     public void ShowWeightedScrollR()
@@ -640,7 +639,7 @@ public class TrainScreenHandler : MonoBehaviour {
 
     private void RegisterDragR()
     {
-        repCount = (int.Parse(gridWeightRep.GetComponent<UICenterOnChild>().centeredObject.name.ToString()));
+        repCount = (int.Parse(gridWeightRep.GetComponent<UICenterOnChild>().centeredObject.name));
     }
 
     /// <summary>
