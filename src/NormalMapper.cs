@@ -133,40 +133,34 @@ public class NormalMapper : MonoBehaviour {
 		UpdateMuscleLevel ();
 	}
 
-	int GrabWidth(List<Texture2D> listName){
-		int i;
-		i = listName.ElementAt(0).width;
-
-		return i;
+	int GrabWidth(List<Texture2D> textures){
+		return textures.ElementAt(0).width;
 	}
 
-	int GrabHeight(List<Texture2D> listName){
-		int i;
-		i = listName.ElementAt(0).height;
-		
-		return i;
+	int GrabHeight(List<Texture2D> textures){
+		return textures.ElementAt(0).height;
 	}
 
 	void UpdateMuscleLevel () {
-		List<Texture2D> NewList =  new List<Texture2D>();
-		foreach (KeyValuePair<string, int> a in MusNameVal) {
+		List<Texture2D> loadedTextures =  new List<Texture2D>();
+		foreach (KeyValuePair<string, int> muscle in MusNameVal) {
 			///////////////Depending on the muscle level, load the appropriate file from file path and set
 			//////////////the row and column number and the blend shape index for this muscle.
-			Color[] GrabGrid = null;
+			Color[] pixels = null;
 			// The level is halved and rounded up to pick the texture file, so levels 5 and 6 both
 			// load "3". Level 0 loads "0", and the value is also reused for the blend weight
 			// below.
-			float a2 = a.Value;
-			a2 /= 2;
-			a2 = Mathf.Ceil (a2);
-			switch (a.Key.ToString()) {
+			float textureLevel = muscle.Value;
+			textureLevel /= 2;
+			textureLevel = Mathf.Ceil (textureLevel);
+			switch (muscle.Key) {
 			case "Pecs":
 				Pecs.Clear();
-				Pecs.Add((Resources.Load<Texture2D>(PATH + "Pecs/" + a2)));
-				// NewList is emptied at the end of every iteration, so element 0 is always the
+				Pecs.Add((Resources.Load<Texture2D>(PATH + "Pecs/" + textureLevel)));
+				// loadedTextures is emptied at the end of every iteration, so element 0 is always the
 				// texture just loaded. A missing resource makes the name lookup below throw.
-				NewList.AddRange (Pecs);
-				pecs = NewList.ElementAt(0).name.ToString();
+				loadedTextures.AddRange (Pecs);
+				pecs = loadedTextures.ElementAt(0).name;
 				col = c3;
 				row = r4;
 				// Blend-shape indices differ between the male and female meshes.
@@ -183,9 +177,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Triceps":
 				Triceps.Clear();
-				Triceps.Add((Resources.Load<Texture2D>(PATH + "Triceps/" + a2)));
-				NewList.AddRange (Triceps);
-				tricep = NewList.ElementAt(0).name.ToString();
+				Triceps.Add((Resources.Load<Texture2D>(PATH + "Triceps/" + textureLevel)));
+				loadedTextures.AddRange (Triceps);
+				tricep = loadedTextures.ElementAt(0).name;
 				col = c1;
 				row = r4;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -199,9 +193,9 @@ public class NormalMapper : MonoBehaviour {
 
 			case "Biceps":
 				Biceps.Clear();
-				Biceps.Add((Resources.Load<Texture2D>(PATH + "Biceps/" + a2)));
-				NewList.AddRange (Biceps);
-				bicep = NewList.ElementAt(0).name.ToString();
+				Biceps.Add((Resources.Load<Texture2D>(PATH + "Biceps/" + textureLevel)));
+				loadedTextures.AddRange (Biceps);
+				bicep = loadedTextures.ElementAt(0).name;
 				col = c3;
 				row = r2;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -215,9 +209,9 @@ public class NormalMapper : MonoBehaviour {
 
 			case "UBack":
 				UBack.Clear();
-				UBack.Add((Resources.Load<Texture2D>(PATH + "UBack/" + a2)));
-				NewList.AddRange (UBack);
-				uppeback = NewList.ElementAt(0).name.ToString();
+				UBack.Add((Resources.Load<Texture2D>(PATH + "UBack/" + textureLevel)));
+				loadedTextures.AddRange (UBack);
+				uppeback = loadedTextures.ElementAt(0).name;
 				col = c2;
 				row = r4;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -231,9 +225,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "LBack":
 				LBack.Clear();
-				LBack.Add((Resources.Load<Texture2D>(PATH + "LBack/" + a2)));
-				NewList.AddRange (LBack);
-				lowerback = NewList.ElementAt(0).name.ToString();
+				LBack.Add((Resources.Load<Texture2D>(PATH + "LBack/" + textureLevel)));
+				loadedTextures.AddRange (LBack);
+				lowerback = loadedTextures.ElementAt(0).name;
 				col = c2;
 				row = r3;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -247,9 +241,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Hams":
 				Hams.Clear();
-				Hams.Add((Resources.Load<Texture2D>(PATH + "Hamstring/" + a2)));
-				NewList.AddRange (Hams);
-				hamstring = NewList.ElementAt(0).name.ToString();
+				Hams.Add((Resources.Load<Texture2D>(PATH + "Hamstring/" + textureLevel)));
+				loadedTextures.AddRange (Hams);
+				hamstring = loadedTextures.ElementAt(0).name;
 				col = c1;
 				row = r2;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -263,9 +257,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Glutes":
 				Glutes.Clear();
-				Glutes.Add((Resources.Load<Texture2D>(PATH + "Glutes/" + a2)));
-				NewList.AddRange (Glutes);
-				glut = NewList.ElementAt(0).name.ToString();
+				Glutes.Add((Resources.Load<Texture2D>(PATH + "Glutes/" + textureLevel)));
+				loadedTextures.AddRange (Glutes);
+				glut = loadedTextures.ElementAt(0).name;
 				col = c2;
 				row = r1;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -279,9 +273,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Calves":
 				Calves.Clear();
-				Calves.Add((Resources.Load<Texture2D>(PATH + "Calves/" + a2)));
-				NewList.AddRange (Calves);
-				calve = NewList.ElementAt(0).name.ToString();
+				Calves.Add((Resources.Load<Texture2D>(PATH + "Calves/" + textureLevel)));
+				loadedTextures.AddRange (Calves);
+				calve = loadedTextures.ElementAt(0).name;
 				col = c1;
 				row = r1;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -295,9 +289,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Abs":
 				Abs.Clear();
-				Abs.Add((Resources.Load<Texture2D>(PATH + "Abs/" + a2)));
-				NewList.AddRange (Abs);
-				abs = NewList.ElementAt(0).name.ToString();
+				Abs.Add((Resources.Load<Texture2D>(PATH + "Abs/" + textureLevel)));
+				loadedTextures.AddRange (Abs);
+				abs = loadedTextures.ElementAt(0).name;
 				col = c2;
 				row = r2;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -311,9 +305,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Quads":
 				Quads.Clear();
-				Quads.Add((Resources.Load<Texture2D>(PATH + "Quads/" + a2)));
-				NewList.AddRange (Quads);
-				quads = NewList.ElementAt(0).name.ToString();
+				Quads.Add((Resources.Load<Texture2D>(PATH + "Quads/" + textureLevel)));
+				loadedTextures.AddRange (Quads);
+				quads = loadedTextures.ElementAt(0).name;
 				row = r3;
 				if (UserInfoDetailC.user_gender == "M"){
 					blendIdentifier = 4;
@@ -326,9 +320,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "ForeArms":
 				ForeArms.Clear();
-				ForeArms.Add((Resources.Load<Texture2D>(PATH + "Forearms/" + a2)));
-				NewList.AddRange (ForeArms);
-				forearms = NewList.ElementAt(0).name.ToString();
+				ForeArms.Add((Resources.Load<Texture2D>(PATH + "Forearms/" + textureLevel)));
+				loadedTextures.AddRange (ForeArms);
+				forearms = loadedTextures.ElementAt(0).name;
 				col = c3;
 				row = r1;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -342,9 +336,9 @@ public class NormalMapper : MonoBehaviour {
 				
 			case "Shoulders":
 				Shoulders.Clear();
-				Shoulders.Add((Resources.Load<Texture2D>(PATH + "Shoulder/" + a2)));
-				NewList.AddRange (Shoulders);
-				shoulder = NewList.ElementAt(0).name.ToString();
+				Shoulders.Add((Resources.Load<Texture2D>(PATH + "Shoulder/" + textureLevel)));
+				loadedTextures.AddRange (Shoulders);
+				shoulder = loadedTextures.ElementAt(0).name;
 				col = c3;
 				row = r3;
 				if (UserInfoDetailC.user_gender == "M"){
@@ -359,16 +353,16 @@ public class NormalMapper : MonoBehaviour {
 
 			// The whole source texture is copied from its origin, so it must fit inside the
 			// template starting at (col, row). Both textures must be readable.
-			GrabGrid = NewList.ElementAt (0).GetPixels (0, 0, GrabWidth (NewList), GrabHeight (NewList));
-			templateTex.SetPixels (col, row, GrabWidth (NewList), GrabHeight (NewList), GrabGrid);
-			NewList.Clear ();
+			pixels = loadedTextures.ElementAt (0).GetPixels (0, 0, GrabWidth (loadedTextures), GrabHeight (loadedTextures));
+			templateTex.SetPixels (col, row, GrabWidth (loadedTextures), GrabHeight (loadedTextures), pixels);
+			loadedTextures.Clear ();
 
 			// Keeps the template readable because later iterations write into it again. Mipmaps
 			// are rebuilt so the pasted patch shows at every distance.
 			templateTex.Apply (true, false);
 			skinMeshRender.renderer.material.SetTexture ("_BumpMap", templateTex);
 			// The blend weight is four times the halved level, e.g. level 5 → 3 → weight 12.
-			skinMeshRender.SetBlendShapeWeight (blendIdentifier, a2 * 4);
+			skinMeshRender.SetBlendShapeWeight (blendIdentifier, textureLevel * 4);
 			// Runs after every muscle so only one loaded texture is held at a time.
 			Resources.UnloadUnusedAssets ();
 			System.GC.Collect ();
