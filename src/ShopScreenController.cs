@@ -175,8 +175,8 @@ public class ShopScreenController : MonoBehaviour
 			if(GameManager.instance.allSupplementList[i].name.Equals(selecedSupplementName))
 			{
 				string supplementDataID = GameManager.instance.allSupplementList[i].id;
-				string promotipCost = GameManager.instance.allSupplementList[i].cost;
-				WebServiceManager.instance.CallAddSupplementData(supplementDataID, promotipCost);
+				string supplementCost = GameManager.instance.allSupplementList[i].cost;
+				WebServiceManager.instance.CallAddSupplementData(supplementDataID, supplementCost);
 				break;
 			}
 		}
