@@ -20,8 +20,8 @@ public class WebServiceManager : MonoBehaviour
 	
 	private bool _internetStatus = true;
 	private bool _ishitting=false;
-	private bool _isFristRun=false;
-	private string imagePath = string.Empty;
+	private bool _isFirstRunDone=false;
+	private string skinImageUrl = string.Empty;
 	private static WebServiceManager _instance;
 	private byte[] _bytes ;
 	
@@ -318,114 +318,114 @@ public class WebServiceManager : MonoBehaviour
 	}
 	
 	// decode my accout detail
-	private void DecodeMyAccountDetails (string www)
+	private void DecodeMyAccountDetails (string upload)
 	{
 		try {
-			IDictionary N = (IDictionary)MiniJSON.JsonDecode (www);
+			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
 			if (N ["error_code"].ToString () == "1") {
 			} else {
 				// decode userdata details
-				IDictionary userData_obj = (IDictionary)N ["UserData"];
-				foreach (DictionaryEntry g1 in userData_obj) {
-					switch (g1.Key.ToString ()) {
+				IDictionary section = (IDictionary)N ["UserData"];
+				foreach (DictionaryEntry entry in section) {
+					switch (entry.Key.ToString ()) {
 					case "user_name":
-						UserInfoDetailC.user_name = g1.Value.ToString ();
+						UserInfoDetailC.user_name = entry.Value.ToString ();
 						break;
 					case "user_email":
-						UserInfoDetailC.email = g1.Value.ToString ();
+						UserInfoDetailC.email = entry.Value.ToString ();
 						break;
 					}
 				}
-				userData_obj.Clear ();
-				userData_obj = (IDictionary)N ["userDetailData"];
-				foreach (DictionaryEntry g1 in userData_obj) {
-			        switch (g1.Key.ToString ()) {
+				section.Clear ();
+				section = (IDictionary)N ["userDetailData"];
+				foreach (DictionaryEntry entry in section) {
+			        switch (entry.Key.ToString ()) {
 					case "experience":
-						UserInfoDetailC.experience = g1.Value.ToString ();
+						UserInfoDetailC.experience = entry.Value.ToString ();
 						break;
 					case "muscle_level_pecs":
-						UserInfoDetailC.muscle_level_pecs = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_pecs = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_abs":
-						UserInfoDetailC.muscle_level_abs = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_abs = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_forearms":
-						UserInfoDetailC.muscle_level_forearms = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_forearms = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_quads":
-						UserInfoDetailC.muscle_level_quads = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_quads = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_biceps":
-						UserInfoDetailC.muscle_level_biceps = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_biceps = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_triceps":
-						UserInfoDetailC.muscle_level_triceps = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_triceps = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_shoulders":
-						UserInfoDetailC.muscle_level_shoulders = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_shoulders = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_upperback":
-						UserInfoDetailC.muscle_level_upperback = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_upperback = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_lowerback":
-						UserInfoDetailC.muscle_level_lowerback = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_lowerback = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_glutes":
-						UserInfoDetailC.muscle_level_glutes = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_glutes = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_calves":
-						UserInfoDetailC.muscle_level_calves = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_calves = int.Parse (entry.Value.ToString ());
 						break;
 					case "muscle_level_hamstrings":
-						UserInfoDetailC.muscle_level_hamstrings = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.muscle_level_hamstrings = int.Parse (entry.Value.ToString ());
 						break;
 					case "power":
-						UserInfoDetailC.power = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.power = int.Parse (entry.Value.ToString ());
 						break;
 					case "endurance":
-						UserInfoDetailC.endurance = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.endurance = int.Parse (entry.Value.ToString ());
 						break;
 					case "balanced":
-						UserInfoDetailC.balanced = int.Parse (g1.Value.ToString ());
+						UserInfoDetailC.balanced = int.Parse (entry.Value.ToString ());
 						break;
 					case "mealSnackConsume":
-						if (g1.Value != null) {
-							UserInfoDetailC.mealConsumed = int.Parse (g1.Value.ToString ());
+						if (entry.Value != null) {
+							UserInfoDetailC.mealConsumed = int.Parse (entry.Value.ToString ());
 						}
 						break;
 					}
 				}
-				userData_obj.Clear ();
-				userData_obj = (IDictionary)N ["workdata"];
-				foreach (DictionaryEntry g1 in userData_obj) {
-					switch (g1.Key.ToString ()) {
+				section.Clear ();
+				section = (IDictionary)N ["workdata"];
+				foreach (DictionaryEntry entry in section) {
+					switch (entry.Key.ToString ()) {
 					case "title":
-						UserInfoDetailC.workTitle = g1.Value.ToString ();
+						UserInfoDetailC.workTitle = entry.Value.ToString ();
 						break;
 					}
 				}
-				userData_obj.Clear ();
-				userData_obj = (IDictionary)N ["costData"];
-				foreach (DictionaryEntry g1 in userData_obj) {
-					switch (g1.Key.ToString ()) {
+				section.Clear ();
+				section = (IDictionary)N ["costData"];
+				foreach (DictionaryEntry entry in section) {
+					switch (entry.Key.ToString ()) {
 					case "energy":
-						UserInfoDetailC.energy = g1.Value.ToString ();
+						UserInfoDetailC.energy = entry.Value.ToString ();
 						break;
 					case "hunger":
-						UserInfoDetailC.hunger = g1.Value.ToString ();
+						UserInfoDetailC.hunger = entry.Value.ToString ();
 						break;
 					case "strength":
-						UserInfoDetailC.strength = g1.Value.ToString ();
+						UserInfoDetailC.strength = entry.Value.ToString ();
 						break;
 					case "level":
-						UserInfoDetailC.level = g1.Value.ToString ();
+						UserInfoDetailC.level = entry.Value.ToString ();
 						break;
 					case "costs":
-						UserInfoDetailC.costs = g1.Value.ToString ();
+						UserInfoDetailC.costs = entry.Value.ToString ();
 						break;
 					}
 				}
-				userData_obj.Clear ();
+				section.Clear ();
 				HideProgressBar ();
 				MainScriptReference.instance.homeScreenHandler.UpdateMyAccount ();
 			}
@@ -466,10 +466,10 @@ public class WebServiceManager : MonoBehaviour
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
 			if (N ["error_code"].ToString () == "0") {
 				IDictionary N1 = (IDictionary)N ["achievementData"];
-				foreach (DictionaryEntry g1 in N1) {
-					switch (g1.Key.ToString ()) {
+				foreach (DictionaryEntry entry in N1) {
+					switch (entry.Key.ToString ()) {
 					case "level10":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("RookieChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -479,7 +479,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "level20":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("AmateurChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -489,7 +489,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "level30":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("ProChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -499,7 +499,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "level40":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("MasterChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -509,7 +509,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "level50":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("WarriorChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -519,7 +519,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "musclegrouplevel10":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("NoSkipChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -529,7 +529,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "max_musle_group":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("UltimateChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -539,7 +539,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "supplement50":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("SupplementChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -549,7 +549,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "meals10":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("MealChefChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -559,7 +559,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "snacks10":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("SnackChefChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -569,7 +569,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "accessories5":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("GearedUpChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -579,7 +579,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "ConsumeMeals500":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("FoodLoveChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -589,7 +589,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "CompleteExercises500":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("TrainChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -599,7 +599,7 @@ public class WebServiceManager : MonoBehaviour
 						}
 						break;
 					case "coins40000":
-						if (g1.Value.ToString () == "1") {
+						if (entry.Value.ToString () == "1") {
 							currItem = homeScrObj.GetItem ("MoneyChild");
 							homeScrObj.GetWidget (currItem).alpha = 1.0f;
 							homeScrObj.GetToggle (currItem).value =true;
@@ -648,8 +648,8 @@ public class WebServiceManager : MonoBehaviour
 	{
 		try {
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
-			string g;
-			string[] st;
+			string difference;
+			string[] differenceParts;
 			int secondsFromLastTime;
 			if (N ["error_code"].ToString () == "1") {
 				ShowPopup (N ["error_msg"].ToString ());
@@ -659,10 +659,10 @@ public class WebServiceManager : MonoBehaviour
 				GameManager.instance.gettingMealSnackList = new List<GameManager.GettingMealSnackEntity> ();
 				IList N1 = (IList)N ["data"];
 				foreach (IDictionary N2 in N1 ) {
-					g = N2 ["difference"].ToString ();
+					difference = N2 ["difference"].ToString ();
 					// split the diff_string
-					st = g.Split (':');
-					secondsFromLastTime = int.Parse (st [2]) * 24 * 60 * 60 + int.Parse (st [3]) * 60 * 60 + int.Parse (st [4]) * 60 + int.Parse (st [5]);
+					differenceParts = difference.Split (':');
+					secondsFromLastTime = int.Parse (differenceParts [2]) * 24 * 60 * 60 + int.Parse (differenceParts [3]) * 60 * 60 + int.Parse (differenceParts [4]) * 60 + int.Parse (differenceParts [5]);
 					GameManager.instance.gettingMealSnackList.Add (new GameManager.GettingMealSnackEntity (N2 ["meal_snack"].ToString (), N2 ["status"].ToString (), N2 ["date_time_track"].ToString (), N2 ["level"].ToString (), secondsFromLastTime));
 				}
 				MainScriptReference.instance.eatScreenHandler.setFoodState ();
@@ -700,8 +700,8 @@ public class WebServiceManager : MonoBehaviour
 	{
 		try {
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
-			string g;
-			string[] st;
+			string difference;
+			string[] differenceParts;
 			int secondsFromLastTime;
 			if (N ["error_code"].ToString () == "1") {
 			} else {
@@ -710,10 +710,10 @@ public class WebServiceManager : MonoBehaviour
 				GameManager.instance.gettingMealSnackList = new List<GameManager.GettingMealSnackEntity> ();
 				IList N1 = (IList)N ["data"];
 				foreach (IDictionary N2 in N1 ) {
-					g = N2 ["difference"].ToString ();
+					difference = N2 ["difference"].ToString ();
 					// split the diff_string
-					st = g.Split (':');
-					secondsFromLastTime = int.Parse (st [2]) * 24 * 60 * 60 + int.Parse (st [3]) * 60 * 60 + int.Parse (st [4]) * 60 + int.Parse (st [5]);
+					differenceParts = difference.Split (':');
+					secondsFromLastTime = int.Parse (differenceParts [2]) * 24 * 60 * 60 + int.Parse (differenceParts [3]) * 60 * 60 + int.Parse (differenceParts [4]) * 60 + int.Parse (differenceParts [5]);
 					GameManager.instance.gettingMealSnackList.Add (new GameManager.GettingMealSnackEntity (N2 ["meal_snack"].ToString (), N2 ["status"].ToString (), N2 ["date_time_track"].ToString (), N2 ["level"].ToString (), secondsFromLastTime));
 				}
 			}
@@ -755,7 +755,7 @@ public class WebServiceManager : MonoBehaviour
 	private void DecodeUseMealSnack (string upload)
 	{
 		try {
-			string g = string.Empty;
+			string mealOrSnack = string.Empty;
 
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
 			if (N ["error_code"].ToString () == "1") {
@@ -763,14 +763,14 @@ public class WebServiceManager : MonoBehaviour
 			} else {
 				GameManager.instance.ActivatePopUp(new GameObject[]{MainScriptReference.instance.eatScreenHandler.blocker, MainScriptReference.instance.eatScreenHandler.foodSelectedPopUp});
 				IDictionary N1 = (IDictionary)N ["data"];
-				foreach (object v in N1.Keys) {
-					if (v.Equals ("meal"))
-						g = "meal";
-					if (v.Equals ("snack"))
-						g = "snack";
+				foreach (object key in N1.Keys) {
+					if (key.Equals ("meal"))
+						mealOrSnack = "meal";
+					if (key.Equals ("snack"))
+						mealOrSnack = "snack";
 				}
 				
-				GameManager.instance.useMealSnack = new GameManager.UseMealSnack (N1 ["level"].ToString (), N1 [g].ToString (), N1 ["meal_snack"].ToString (), N1 ["cost"].ToString (), N1 ["user_id"].ToString (), g.ToString (), N1 [g + "_hunger"].ToString (), N1 [g + "_energy"].ToString ());
+				GameManager.instance.useMealSnack = new GameManager.UseMealSnack (N1 ["level"].ToString (), N1 [mealOrSnack].ToString (), N1 ["meal_snack"].ToString (), N1 ["cost"].ToString (), N1 ["user_id"].ToString (), mealOrSnack.ToString (), N1 [mealOrSnack + "_hunger"].ToString (), N1 [mealOrSnack + "_energy"].ToString ());
 
 				MainScriptReference.instance.eatScreenHandler.ShowFoodIcon ();
 			}
@@ -1488,8 +1488,8 @@ public class WebServiceManager : MonoBehaviour
 				// work info checking here
 				if (UserInfoDetailC.work_status.Equals ("1")) {
 					if (UserInfoDetailC.work_differenceInSec + UserInfoDetailC.work_durationInSec < 28800) {
-						if (!_isFristRun && !GameManager.instance.isUserStarving) {
-							_isFristRun = true;
+						if (!_isFirstRunDone && !GameManager.instance.isUserStarving) {
+							_isFirstRunDone = true;
 						PanelManager.instance.PanelEnabler (PanelManager.Screen.WorkScreen);
 						MainScriptReference.instance.bottomBarController.ButtonEnabler (BottomBarController.buttons.WorkBtn);						
 						}
@@ -1506,8 +1506,8 @@ public class WebServiceManager : MonoBehaviour
 				UserInfoDetailC.sleep_differenceinSec = StringToSeconds (N1 ["sleep_difference"].ToString ());
 				string[] sleepDurationArray = N1 ["sleep_duration"].ToString ().Split ('.');
 				if (UserInfoDetailC.sleep_status.Equals ("1")) {
-					if(!_isFristRun && !GameManager.instance.isUserStarving){
-						_isFristRun = true;
+					if(!_isFirstRunDone && !GameManager.instance.isUserStarving){
+						_isFirstRunDone = true;
 						PanelManager.instance.PanelEnabler (PanelManager.Screen.SleepScreen);
 						MainScriptReference.instance.bottomBarController.ButtonEnabler (BottomBarController.buttons.RestBtn);
 						// vanish the room button
@@ -1645,8 +1645,8 @@ public class WebServiceManager : MonoBehaviour
 				if (Application.loadedLevel == 3) {
 					if (UserInfoDetailC.work_status.Equals ("1")) {
 						if (UserInfoDetailC.work_differenceInSec + UserInfoDetailC.work_durationInSec < 28800) {
-							if (!_isFristRun && !GameManager.instance.isUserStarving) {
-								_isFristRun = true;
+							if (!_isFirstRunDone && !GameManager.instance.isUserStarving) {
+								_isFirstRunDone = true;
 							PanelManager.instance.PanelEnabler (PanelManager.Screen.WorkScreen);
 							MainScriptReference.instance.bottomBarController.ButtonEnabler (BottomBarController.buttons.WorkBtn);						
 							}
@@ -1659,8 +1659,8 @@ public class WebServiceManager : MonoBehaviour
 					string[] sleepDurationArray = N1 ["sleep_duration"].ToString ().Split ('.');
 					if (UserInfoDetailC.sleep_status.Equals ("1")) {
 						// vanish the room button
-						if(!_isFristRun && !GameManager.instance.isUserStarving){
-							_isFristRun = true;
+						if(!_isFirstRunDone && !GameManager.instance.isUserStarving){
+							_isFirstRunDone = true;
 							PanelManager.instance.PanelEnabler (PanelManager.Screen.SleepScreen);
 							MainScriptReference.instance.bottomBarController.ButtonEnabler (BottomBarController.buttons.RestBtn);
 							MainScriptReference.instance.pinchZoom.zoomBtn.SetActive(false);
@@ -2043,8 +2043,8 @@ public class WebServiceManager : MonoBehaviour
 			} else {
 				IDictionary N1 = (IDictionary)N ["data"];
 				string weightValue = string.Empty;
-				foreach (object v in N1.Keys) {
-					if (v.Equals ("weight"))
+				foreach (object key in N1.Keys) {
+					if (key.Equals ("weight"))
 						weightValue = N1 ["weight"].ToString ();
 				}				
 				GameManager.instance.checkUserPotential = new GameManager.CheckUserPotential (N1 ["id"].ToString (), N1 ["exe_id"].ToString (), N1 ["repetition"].ToString (), weightValue.ToString ());
@@ -2705,7 +2705,7 @@ public class WebServiceManager : MonoBehaviour
 			IDictionary N = (IDictionary)MiniJSON.JsonDecode (upload);
 			if (N ["error_code"].ToString () == "0") {
 				IDictionary N1 = (IDictionary)N ["data"];
-				imagePath=	N1 ["pic_name"].ToString ();
+				skinImageUrl=	N1 ["pic_name"].ToString ();
 				StartCoroutine (LoadSkin ());
 			} else if (N ["error_code"].ToString () == "1") {
 			}
@@ -2716,7 +2716,7 @@ public class WebServiceManager : MonoBehaviour
 	}
 
 	private IEnumerator LoadSkin() {
-		WWW www = new WWW(imagePath);
+		WWW www = new WWW(skinImageUrl);
 		yield return www;
 		_bytes=www.bytes;
 		if (www.error == null)
@@ -2779,7 +2779,7 @@ public class WebServiceManager : MonoBehaviour
 		MainScriptReference.instance.sleepScreenController.UnlockPanel();
 		MainScriptReference.instance.workScreenHandler.UnlockPanel ();
 		GameManager.instance.isUserStarving=false;
-		_isFristRun = false;
+		_isFirstRunDone = false;
 		MainScriptReference.instance.eatScreenHandler.HideSupplementBar();
 		// refresh the user info detail
 		CallUserInfoDetail();
@@ -2976,18 +2976,18 @@ public class WebServiceManager : MonoBehaviour
 		
 		// convert date according to server time stamp
 
-		string t1 = data["t2_30"].ToString();
-		System.DateTime t1DateTime = System.DateTime.ParseExact(t1, "yyyy-MM-dd HH:mm:ss", null);
+		string t2_30 = data["t2_30"].ToString();
+		System.DateTime fireDateTime30Percent = System.DateTime.ParseExact(t2_30, "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t2 = data["t4_0"].ToString();
-		System.DateTime t2DateTime = System.DateTime.ParseExact(t2, "yyyy-MM-dd HH:mm:ss", null);
+		string t4_0 = data["t4_0"].ToString();
+		System.DateTime fireDateTime24Hr = System.DateTime.ParseExact(t4_0, "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t3 = data["t5_24"].ToString();
-		System.DateTime t3DateTime = System.DateTime.ParseExact(t3, "yyyy-MM-dd HH:mm:ss", null);
+		string t5_24 = data["t5_24"].ToString();
+		System.DateTime fireDateTime48Hr = System.DateTime.ParseExact(t5_24, "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t4 = data["t6_48"].ToString();
-		System.DateTime t4DateTime = System.DateTime.ParseExact(t4, "yyyy-MM-dd HH:mm:ss", null);
-		PushNotificationHandler.instance.SetNotifications(t1DateTime, t2DateTime, t3DateTime, t4DateTime);
+		string t6_48 = data["t6_48"].ToString();
+		System.DateTime fireDateTime72Hr = System.DateTime.ParseExact(t6_48, "yyyy-MM-dd HH:mm:ss", null);
+		PushNotificationHandler.instance.SetNotifications(fireDateTime30Percent, fireDateTime24Hr, fireDateTime48Hr, fireDateTime72Hr);
 		
 	}
 
@@ -3029,8 +3029,8 @@ public class WebServiceManager : MonoBehaviour
 	
 	internal int StringToSeconds (string timeStamp)
 	{
-		string[] st = timeStamp.Split (':');
-		int secondsFromLastTime = int.Parse (st [2]) * 24 * 60 * 60 + int.Parse (st [3]) * 60 * 60 + int.Parse (st [4]) * 60 + int.Parse (st [5]);
+		string[] parts = timeStamp.Split (':');
+		int secondsFromLastTime = int.Parse (parts [2]) * 24 * 60 * 60 + int.Parse (parts [3]) * 60 * 60 + int.Parse (parts [4]) * 60 + int.Parse (parts [5]);
 		return secondsFromLastTime;
 	}
 	
