@@ -23,7 +23,6 @@ public class WebServiceManager : MonoBehaviour
 	private bool _isFirstRunDone=false;
 	private string skinImageUrl = string.Empty;
 	private static WebServiceManager _instance;
-	private byte[] _bytes ;
 	
 	internal HomeScreenHandler homeScrObj;
 	#endregion
@@ -309,7 +308,7 @@ public class WebServiceManager : MonoBehaviour
 		WWW www = new WWW (USER_URL, accountDetailForm);
 		yield return www;
 		if (www.error == null) {
-			DecodeMyAccountDetails (www.text.ToString ());
+			DecodeMyAccountDetails (www.text);
 		} else {
 			HideProgressBar ();
 			ShowPopup (string.Empty, "Network Failure", "Dismiss");
@@ -770,7 +769,7 @@ public class WebServiceManager : MonoBehaviour
 						mealOrSnack = "snack";
 				}
 				
-				GameManager.instance.useMealSnack = new GameManager.UseMealSnack (N1 ["level"].ToString (), N1 [mealOrSnack].ToString (), N1 ["meal_snack"].ToString (), N1 ["cost"].ToString (), N1 ["user_id"].ToString (), mealOrSnack.ToString (), N1 [mealOrSnack + "_hunger"].ToString (), N1 [mealOrSnack + "_energy"].ToString ());
+				GameManager.instance.useMealSnack = new GameManager.UseMealSnack (N1 ["level"].ToString (), N1 [mealOrSnack].ToString (), N1 ["meal_snack"].ToString (), N1 ["cost"].ToString (), N1 ["user_id"].ToString (), mealOrSnack, N1 [mealOrSnack + "_hunger"].ToString (), N1 [mealOrSnack + "_energy"].ToString ());
 
 				MainScriptReference.instance.eatScreenHandler.ShowFoodIcon ();
 			}
@@ -1224,10 +1223,8 @@ public class WebServiceManager : MonoBehaviour
 					GameManager.instance.upgradeMealSnackkList.Clear ();
 				GameManager.instance.upgradeMealSnackkList = new List<GameManager.UpgradeMealSnackEntity> ();
 				IList N1 = (IList)N ["data"];
-				int count = 0;
 				foreach (IDictionary N2 in N1 ) {
 					GameManager.instance.upgradeMealSnackkList.Add (new GameManager.UpgradeMealSnackEntity (N2 ["meal_snack"].ToString (), N2 ["status"].ToString (), N2 ["date_time_track"].ToString (), N2 ["level"].ToString ()));
-					count++;
 				}
 				GameManager.instance.DeactivatePopUp(new GameObject[]{MainScriptReference.instance.eatScreenHandler.Interogate});
 				GameManager.instance.ActivatePopUp(new GameObject[]{MainScriptReference.instance.eatScreenHandler.Confirm});
@@ -1861,10 +1858,8 @@ public class WebServiceManager : MonoBehaviour
 					GameManager.instance.getMuscleNameEntityList.Clear ();
 				GameManager.instance.getMuscleNameEntityList = new List<GameManager.GetMuscleNameEntity> ();
 				IList N1 = (IList)N ["data"];
-				int count = 0;
 				foreach (IDictionary N2 in N1 ) {
 					GameManager.instance.getMuscleNameEntityList.Add (new GameManager.GetMuscleNameEntity (N2 ["muscle_id"].ToString (), N2 ["muscle_name"].ToString ()));
-					count++;
 				}
 			}
 			N = null;
@@ -2047,7 +2042,7 @@ public class WebServiceManager : MonoBehaviour
 					if (key.Equals ("weight"))
 						weightValue = N1 ["weight"].ToString ();
 				}				
-				GameManager.instance.checkUserPotential = new GameManager.CheckUserPotential (N1 ["id"].ToString (), N1 ["exe_id"].ToString (), N1 ["repetition"].ToString (), weightValue.ToString ());
+				GameManager.instance.checkUserPotential = new GameManager.CheckUserPotential (N1 ["id"].ToString (), N1 ["exe_id"].ToString (), N1 ["repetition"].ToString (), weightValue);
 
 				if (int.Parse (GameManager.instance.checkUserPotential.repetition) > 20) {
 					// cliping max values to 20
@@ -2718,9 +2713,8 @@ public class WebServiceManager : MonoBehaviour
 	private IEnumerator LoadSkin() {
 		WWW www = new WWW(skinImageUrl);
 		yield return www;
-		_bytes=www.bytes;
 		if (www.error == null)
-			yield return StartCoroutine(CombineTexture.Instance.SaveJPG(_bytes));
+			yield return StartCoroutine(CombineTexture.Instance.SaveJPG(www.bytes));
 		www.Dispose();
 	}
 	
@@ -2976,17 +2970,13 @@ public class WebServiceManager : MonoBehaviour
 		
 		// convert date according to server time stamp
 
-		string t2_30 = data["t2_30"].ToString();
-		System.DateTime fireDateTime30Percent = System.DateTime.ParseExact(t2_30, "yyyy-MM-dd HH:mm:ss", null);
+		System.DateTime fireDateTime30Percent = System.DateTime.ParseExact(data["t2_30"].ToString(), "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t4_0 = data["t4_0"].ToString();
-		System.DateTime fireDateTime24Hr = System.DateTime.ParseExact(t4_0, "yyyy-MM-dd HH:mm:ss", null);
+		System.DateTime fireDateTime24Hr = System.DateTime.ParseExact(data["t4_0"].ToString(), "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t5_24 = data["t5_24"].ToString();
-		System.DateTime fireDateTime48Hr = System.DateTime.ParseExact(t5_24, "yyyy-MM-dd HH:mm:ss", null);
+		System.DateTime fireDateTime48Hr = System.DateTime.ParseExact(data["t5_24"].ToString(), "yyyy-MM-dd HH:mm:ss", null);
 		
-		string t6_48 = data["t6_48"].ToString();
-		System.DateTime fireDateTime72Hr = System.DateTime.ParseExact(t6_48, "yyyy-MM-dd HH:mm:ss", null);
+		System.DateTime fireDateTime72Hr = System.DateTime.ParseExact(data["t6_48"].ToString(), "yyyy-MM-dd HH:mm:ss", null);
 		PushNotificationHandler.instance.SetNotifications(fireDateTime30Percent, fireDateTime24Hr, fireDateTime48Hr, fireDateTime72Hr);
 		
 	}
