@@ -2454,7 +2454,7 @@ public class WebServiceManager : MonoBehaviour
 				GameManager.instance.costToRestore = int.Parse (N ["cost_to_restore"].ToString ());
 				GameManager.instance.costToRevive = int.Parse (N ["cost_to_revive"].ToString ());
 				GameManager.instance.restoreStatus = 1;
-				if (MainScriptReference.instance.restoreReviveHandler.isRestore1Active && (int)GameManager.instance.trainState == 0
+				if (MainScriptReference.instance.restoreReviveHandler.isRestore1Active && GameManager.instance.trainState == GameManager.TrainState.selection
 					) {
 					showRestorePopup ();
 				}
@@ -2462,14 +2462,14 @@ public class WebServiceManager : MonoBehaviour
 				GameManager.instance.costToRestore = int.Parse (N ["cost_to_restore"].ToString ());
 				GameManager.instance.costToRevive = int.Parse (N ["cost_to_revive"].ToString ());
 				GameManager.instance.restoreStatus = 2;
-				if (MainScriptReference.instance.restoreReviveHandler.isRestore2Active && (int)GameManager.instance.trainState == 0
+				if (MainScriptReference.instance.restoreReviveHandler.isRestore2Active && GameManager.instance.trainState == GameManager.TrainState.selection
 				) {
 					showRestorePopup ();
 				}
 			} else if (N ["error_code"].ToString () == "3") { // revive
 				GameManager.instance.costToRestore = int.Parse (N ["cost_to_restore"].ToString ());
 				GameManager.instance.costToRevive = int.Parse (N ["cost_to_revive"].ToString ());
-				if ((int)GameManager.instance.trainState == 0
+				if (GameManager.instance.trainState == GameManager.TrainState.selection
 				) {
 					showRevivePopup ();
 				}
@@ -2479,12 +2479,12 @@ public class WebServiceManager : MonoBehaviour
 					GameManager.instance.costToRevive = int.Parse (N ["cost_to_revive"].ToString ());
 					if (N ["48Hour"].ToString () == "1") {// 48 hour
 						GameManager.instance.restoreStatus = 2;
-						if (MainScriptReference.instance.restoreReviveHandler.isRestore2Active && (int)GameManager.instance.trainState == 0) {
+						if (MainScriptReference.instance.restoreReviveHandler.isRestore2Active && GameManager.instance.trainState == GameManager.TrainState.selection) {
 							showRestorePopup ();
 						}
 					} else if (N ["24Hour"].ToString () == "1") {// 24 hour
 						GameManager.instance.restoreStatus = 1;
-						if (MainScriptReference.instance.restoreReviveHandler.isRestore1Active && (int)GameManager.instance.trainState == 0) {
+						if (MainScriptReference.instance.restoreReviveHandler.isRestore1Active && GameManager.instance.trainState == GameManager.TrainState.selection) {
 							showRestorePopup ();
 						}
 					} else {
