@@ -187,11 +187,11 @@ public class AnimationHandler : MonoBehaviour {
 	/// <summary>
 	/// sets animations to be played.
 	/// </summary>
-	/// <param name="i">Number of repetitions.</param>
+	/// <param name="repetitionCount">Number of repetitions.</param>
 	/// <param name="name">Name of animation to be played.</param>
-	public void	SetAnimation	(int i,	string name)	{
+	public void	SetAnimation	(int repetitionCount,	string name)	{
 
-		this.repetitions = i;
+		this.repetitions = repetitionCount;
 
 		animName = GameManager.instance.AnimName;
 
@@ -262,7 +262,7 @@ public class AnimationHandler : MonoBehaviour {
 	/// </summary>
 	internal	void	WeightManager(){
 
-		int childName = 0;
+		int lastChildIndex = 0;
 
 		// The weight string is parsed on every call. A non-numeric value makes float.Parse throw
 		// before any equipment is changed.
@@ -289,12 +289,12 @@ public class AnimationHandler : MonoBehaviour {
 
 			if (actualWeight <= point1) {
 
-				childName = 0;
+				lastChildIndex = 0;
 
-				// The loop runs up to and including childName, so it shows one child for the first
+				// The loop runs up to and including lastChildIndex, so it shows one child for the first
 				// band and two for the second. The dumbbells need at least two children for this
 				// to work.
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					DBellL.transform.GetChild(i).gameObject.SetActive(true);
 					DBellR.transform.GetChild(i).gameObject.SetActive(true);
@@ -304,9 +304,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			}else if(actualWeight > point1	&&	actualWeight <= point2){
 
-				childName = 1;
+				lastChildIndex = 1;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					DBellL.transform.GetChild(i).gameObject.SetActive(true);
 					DBellR.transform.GetChild(i).gameObject.SetActive(true);
@@ -340,9 +340,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			if (actualWeight <= point1) {
 
-				childName = 0;
+				lastChildIndex = 0;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					BBell.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -351,9 +351,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			}else if(actualWeight > point1	&&	actualWeight <= point2){
 
-				childName = 1;
+				lastChildIndex = 1;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					BBell.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -361,9 +361,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			}else if(actualWeight > point2	&&	actualWeight <= point3){
 
-				childName = 2;
+				lastChildIndex = 2;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					BBell.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -396,9 +396,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			if (actualWeight <= point1) {
 
-				childName = 0;
+				lastChildIndex = 0;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					Plate.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -406,9 +406,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			}else if(actualWeight > point1	&&	actualWeight <= point2){
 
-				childName = 1;
+				lastChildIndex = 1;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					Plate.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -417,9 +417,9 @@ public class AnimationHandler : MonoBehaviour {
 
 			}else if(actualWeight > point2	&&	actualWeight <= point3){
 
-				childName = 2;
+				lastChildIndex = 2;
 
-				for (int i = 0; i <= childName; i++) {
+				for (int i = 0; i <= lastChildIndex; i++) {
 					
 					Plate.transform.GetChild(i).gameObject.SetActive(true);
 					
@@ -454,9 +454,9 @@ public class AnimationHandler : MonoBehaviour {
 	/// equipment stays lined up with the avatar. Straight turns them 180 degrees, Backward 0,
 	/// Profile 90 and Angled -150.
 	/// </summary>
-	public	void	HandleEnumValue(CharacterRotation enumValue){
+	public	void	HandleEnumValue(CharacterRotation rotation){
 
-		switch(enumValue){
+		switch(rotation){
 
 		case CharacterRotation.Straight:
 			CharacterRotationProp	=	CharacterRotation.Straight;
@@ -1053,19 +1053,19 @@ public class AnimationHandler : MonoBehaviour {
 	/// Plays a queued list of animations one after another.
 	/// </summary>
 	/// <returns>The anim.</returns>
-	/// <param name="anim">Animation.</param>
-	private	IEnumerator	QueueAnim	(params	AnimationClip[] anim){
+	/// <param name="clips">Animation clips.</param>
+	private	IEnumerator	QueueAnim	(params	AnimationClip[] clips){
 
 		int index	=	0;
 		
 		MainScriptReference.instance.topBottomPanel.SetActive (false);
-		// An empty array throws here when it indexes anim[0].
-		mainCharacter.GetComponent<Animation>().clip = anim  [index];
+		// An empty array throws here when it indexes clips[0].
+		mainCharacter.GetComponent<Animation>().clip = clips  [index];
 		
-		while (index < anim.Length)
+		while (index < clips.Length)
 		{
-			mainCharacter.GetComponent<Animation>().clip = anim[index];
-			mainCharacter.GetComponent<Animation>().CrossFadeQueued (anim[index].name);
+			mainCharacter.GetComponent<Animation>().clip = clips[index];
+			mainCharacter.GetComponent<Animation>().CrossFadeQueued (clips[index].name);
 			mainCharacter.GetComponent<Animation>().Play();
 			
 			// The wait uses the length of the clip just assigned, so each clip in the queue runs
