@@ -23,7 +23,7 @@ public class EatScreenHandler : MonoBehaviour {
 
     public UISprite icon;
 
-    string foodType;
+    string foodCategory;
     string foodItem;
     public UILabel FoodNameLabel;
     public UILabel HungerLabel;
@@ -36,7 +36,7 @@ public class EatScreenHandler : MonoBehaviour {
     UILabel S2TimerLbl;
     UILabel S3TimerLbl;
 
-    string saveMS = string.Empty;
+    string mealOrSnackType = string.Empty;
 
     public UILabel GoHardCount;
     public UILabel CreatineCount;
@@ -64,7 +64,7 @@ public class EatScreenHandler : MonoBehaviour {
 
 
     string selectedSupplement = string.Empty;
-    string clickState = string.Empty;
+    string upgradeMealOrSnack = string.Empty;
 
     public GameObject SupplementBar;
     public GameObject GoHarderBCAAMixBrTxt;
@@ -109,14 +109,14 @@ public class EatScreenHandler : MonoBehaviour {
         // Reads the food picked by the last CallUseMealSnack, so this only shows the right item
         // once that response has landed in useMealSnack.
         FoodNameLabel.text = GameManager.instance.useMealSnack.food_type;
-        foodType = GameManager.instance.useMealSnack.foodCategory;
+        foodCategory = GameManager.instance.useMealSnack.foodCategory;
         foodItem = GameManager.instance.useMealSnack.food_type;
         HungerLabel.text = GameManager.instance.useMealSnack.hungerValue;
         EnergyLabel.text = GameManager.instance.useMealSnack.energyValue;
              
         // Icons are chosen by exact name, including trailing spaces and case, so a name the server
         // spells differently matches no case and the icon keeps its previous sprite.
-        switch (foodType)
+        switch (foodCategory)
         {
             case "meal":
                 switch (foodItem)
@@ -409,46 +409,46 @@ public class EatScreenHandler : MonoBehaviour {
     public void HitM1Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("M", "meal1");
-        // saveMS records the slot kind, "M" or "S", so that EatNowBtn can pass it when locking the
+        // mealOrSnackType records the slot kind, "M" or "S", so that EatNowBtn can pass it when locking the
         // chosen item.
-        saveMS = "M";
+        mealOrSnackType = "M";
     }
 
     public void HitM2Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("M", "meal2");
-        saveMS = "M";
+        mealOrSnackType = "M";
     }
 
     public void HitM3Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("M", "meal3");
-        saveMS = "M";
+        mealOrSnackType = "M";
     }
 
     public void HitS1Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("S", "snack1");
-        saveMS = "S";
+        mealOrSnackType = "S";
     }
 
     public void HitS2Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("S", "snack2");
-        saveMS = "S";
+        mealOrSnackType = "S";
     }
 
     public void HitS3Btn()
     {
         WebServiceManager.instance.CallUseMealSnack("S", "snack3");
-        saveMS = "S";
+        mealOrSnackType = "S";
     }
 
     public void EatNowBtn()
     {
         // Locks the selected slot with "1" as the used flag. This relies on a Hit*Btn having set
-        // saveMS and on useMealSnack holding that slot.
-        WebServiceManager.instance.CallLockMealSnack(GameManager.instance.useMealSnack.meal_snack, "1", saveMS);
+        // mealOrSnackType and on useMealSnack holding that slot.
+        WebServiceManager.instance.CallLockMealSnack(GameManager.instance.useMealSnack.meal_snack, "1", mealOrSnackType);
     }
 
     public void CloseFoodSelected()
@@ -696,17 +696,17 @@ public class EatScreenHandler : MonoBehaviour {
     public void PrepareSupplementBar()
     {
         GameManager.instance.Activate(SupplementBar);
-        float bar= GameManager.instance.runingSupplementDetail.remainingTimePercentage;
+        float remainingPercentage= GameManager.instance.runingSupplementDetail.remainingTimePercentage;
         // A percentage calculated with a zero denominator can come out infinite, and treating that
         // as 0 leaves the bar empty. NaN is not caught by this check.
-        if (float.IsInfinity(bar))
+        if (float.IsInfinity(remainingPercentage))
         {
-            bar = 0;
+            remainingPercentage = 0;
         }
 
         // UIScrollBar.barSize expects a value from 0 to 1, so the percentage is divided by 100.
         // For example, 40 becomes 0.4.
-        SupplementBar.GetComponent<UIScrollBar>().barSize = bar/100;
+        SupplementBar.GetComponent<UIScrollBar>().barSize = remainingPercentage/100;
         GameManager.instance.Deactivate(GoHarderBCAAMixBrTxt, RestBestFormulaBrTxt, NitroPreworkoutBrTxt, CreatineMatrixBrTxt);
         switch (GameManager.instance.runingSupplementDetail.name)
         {
@@ -750,9 +750,9 @@ public class EatScreenHandler : MonoBehaviour {
     public void ClickMealsLevelUpBtn()
     {
         WebServiceManager.instance.CallCheckMealSnack("meal");
-        // clickState decides which food kind BlackPopupBGBuyBtn upgrades, so it has to be set
+        // upgradeMealOrSnack decides which food kind BlackPopupBGBuyBtn upgrades, so it has to be set
         // before buying.
-        clickState="meal";
+        upgradeMealOrSnack="meal";
     }
 
     public void PrepareUpgradePopUpBgMealUi()
@@ -777,7 +777,7 @@ public class EatScreenHandler : MonoBehaviour {
     public void ClickSnacksLevelUpBtn()
     {
         WebServiceManager.instance.CallCheckMealSnack("snack");
-        clickState = "snack";
+        upgradeMealOrSnack = "snack";
     }
 
     public void ClickMealUpGradeNowBtn()
@@ -805,8 +805,8 @@ public class EatScreenHandler : MonoBehaviour {
     public void BlackPopupBGBuyBtn()
     {
         // Sends the level and cost from the last CallCheckMealSnack response together with the
-        // kind stored in clickState.
-        WebServiceManager.instance.CallUpgradeMealSnack(clickState, GameManager.instance.checkMealSnack.level, GameManager.instance.checkMealSnack.unlock_cost);
+        // kind stored in upgradeMealOrSnack.
+        WebServiceManager.instance.CallUpgradeMealSnack(upgradeMealOrSnack, GameManager.instance.checkMealSnack.level, GameManager.instance.checkMealSnack.unlock_cost);
     }
 
     public void BlackPopupBGCancleBtn()
